@@ -1,0 +1,12 @@
+namespace BranoVex.EventDispatcher
+{
+	public interface IGlobalEventDispatcher
+	{
+		void BroadcastEvent(DispatchedEvent ev);
+		/// <summary>
+		/// Listeners are plain objects, so a listener can be of any type.
+		/// </summary>
+		void AddListener(object listener);
+		void RemoveListener(object listener);
+	}
+}

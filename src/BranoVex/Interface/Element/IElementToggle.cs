@@ -1,0 +1,10 @@
+namespace BranoVex.Interface.Element
+{
+    /// <summary>
+    /// Sets the toggle on or off.
+    /// </summary>
+    public interface IElementToggle : IGuiElement
+    {
+        void SetToggle(bool on);
+    }
+}

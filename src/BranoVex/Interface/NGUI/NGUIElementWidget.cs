@@ -1,0 +1,10 @@
+namespace BranoVex.Interface.NGUI
+{
+    public class NGUIElementWidget : NGUIElementBaseWidget<UIWidget>
+    {
+        protected override void Awake()
+        {
+            base.Awake();
+        }
+    }
+}

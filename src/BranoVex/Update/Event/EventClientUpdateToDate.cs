@@ -1,0 +1,9 @@
+using BranoVex.EventDispatcher;
+
+namespace BranoVex.Update.Event
+{
+	public class EventClientUpdateToDate : DispatchedEvent
+	{
+
+	}
+}

@@ -1,0 +1,57 @@
+using BranoVex.Network.Buffer;
+using BranoVex.Network.Packets;
+using BranoVex.Network;
+using BranoVex.Network;
+
+namespace Calleza.Packets
+{
+	/// <summary>
+	/// Profile answer: public info, statistics and whether the player is online.
+	/// </summary>
+	public class SM_PROFILE_RESPONSE : Packet
+	{
+	    public PublicPlayerInfo playerInfo;
+	    public PlayerStatsPacket stats;
+		public bool online;
+
+	    public SM_PROFILE_RESPONSE()
+		{
+			
+		}
+
+	    protected override void ReadPacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
+	    {
+			// Short length, then the nested info; the position is reset to start plus length so a
+			// longer or shorter body does not shift the following fields.
+			int playerInfoLength =  (int)protocol.ReadShort(buffer);
+			int pBeforePlayerInfo = buffer.Position;
+			this.playerInfo =  (PublicPlayerInfo)pf.CreatePacket(buffer,null);
+			buffer.position(pBeforePlayerInfo + playerInfoLength);
+
+
+			int playerStatsLength =  (int)protocol.ReadShort(buffer);
+			int pBeforePlayerStat = buffer.Position;
+			this.stats =  (PlayerStatsPacket)pf.CreatePacket(buffer,null);
+			buffer.position(pBeforePlayerStat + playerStatsLength);
+			
+		    // The online flag comes after both nested parts.
+		    this.online = protocol.ReadBool(buffer);
+	    }		
+
+		protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
+		{
+			
+			// Length placeholder; it stays zero unless filled in after the body is written.
+			protocol.WriteShort(buffer, 0);// to be updated later
+			this.playerInfo.SetPacketId(pf.GetPacketId(playerInfo));
+			this.playerInfo.WritePacketBody(protocol, buffer, pf);
+
+			protocol.WriteShort(buffer, 0);// to be updated later
+			this.stats.SetPacketId(pf.GetPacketId(this.stats));
+			this.stats.WritePacketBody(protocol, buffer, pf);
+			
+		    protocol.WriteBool(buffer, this.online);
+	    }
+	}
+
+}

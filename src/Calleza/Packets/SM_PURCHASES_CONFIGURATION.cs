@@ -1,0 +1,42 @@
+using BranoVex.Network;
+using BranoVex.Network.Buffer;
+using BranoVex.Network.Packets;
+
+namespace Calleza.Packets
+{
+    /// <summary>
+    /// Full list of store offers. Each offer is length-prefixed so that readers can skip any bytes
+    /// they don't parse.
+    /// </summary>
+    public class SM_PURCHASES_CONFIGURATION : Packet
+    {
+        public PurchaseConfigPacketData[] purchaseConfiguration;
+
+        protected override void ReadPacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
+        {
+            // The count is read directly from the buffer, which gives an empty list when it is
+            // zero.
+            purchaseConfiguration = new PurchaseConfigPacketData[buffer.getShort()];
+            for (int i = 0; i < purchaseConfiguration.Length; i++)
+            {
+                int packetLength = protocol.ReadShort(buffer);
+                int packetStart = buffer.Position;
+                purchaseConfiguration[i] = (PurchaseConfigPacketData)pf.CreatePacket(buffer, null);
+                buffer.position(packetStart + packetLength);
+            }
+        }
+
+        protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
+        {
+            protocol.WriteShort(buffer, purchaseConfiguration.Length);
+            for (int i = 0; i < purchaseConfiguration.Length; i++)
+            {
+                // Each offer gets a placeholder zero length and then its own packet id before its
+                // body is written.
+                protocol.WriteShort(buffer, 0);
+                purchaseConfiguration[i].SetPacketId(pf.GetPacketId(purchaseConfiguration[i]));
+                purchaseConfiguration[i].WritePacketBody(protocol, buffer, pf);
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+/// <summary>
+/// One line item for revenue reporting; unset strings are null and unset numbers are zero.
+/// </summary>
+public struct MATItem
+{
+	public string name;
+	public double unitPrice;
+	public int quantity;
+	public double revenue;
+	public string attribute1;
+	public string attribute2;
+	public string attribute3;
+	public string attribute4;
+	public string attribute5;
+}

@@ -1,0 +1,8 @@
+using BranoVex.EventDispatcher;
+
+namespace Rummy.GameState.Event {
+    public class EventPooledNextGame : DispatchedEvent 
+    {
+        public long GameTimeStartMs { get; internal set; }
+    }
+}

@@ -1,0 +1,8 @@
+using Calleza.Packets;
+using BranoVex.EventDispatcher;
+
+namespace Rummy.GameState.Event {
+    public class EventReceivedMyDrawnCard : DispatchedEvent {
+        public GroupedCard Card { get; internal set; }
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+namespace Rummy.Interface.Views
+{
+    /// <summary>
+    /// These indices must stay aligned with ElementsCloneDynamicIAP.
+    /// </summary>
+    public enum ElementsDynamicIAP
+    {
+        ElementBestSellerRibbon = 0,
+        ElementButtonIAP = 1,
+        ElementComboBestSellerAndSaleRibbon = 2,
+        ElementLabelBestSeller = 3,
+        ElementLabelComboBestSeller = 4,
+        ElementLabelComboSale = 5,
+        ElementLabelPackage = 6,
+        ElementLabelPrice = 7,
+        ElementLabelSale = 8,
+        ElementSaleRibbon = 9,
+        ElementSpriteBackground = 10,
+        ElementSpriteBanner = 11,
+        ElementSpriteComboDivider = 12,
+        ElementSpriteCurrency = 13,
+        ElementSpriteVIP = 14
+    }
+}
