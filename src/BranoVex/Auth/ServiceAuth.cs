@@ -15,6 +15,7 @@ using BranoVex.Util.Precondition;
 using Calleza.Packets;
 using Toolbox.Util;
 using UnityEngine;
+using Debug = Toolbox.Util.Debug;
 
 namespace BranoVex.Auth
 {

@@ -135,7 +135,7 @@ namespace BranoVex.CommonInterface {
     }
 
     [EventListener]
-    protected void OnFixedUpdate(UnityEventListeners.UnityFixedUpdateEvent fixedUpdateEvent) {
+    protected void OnFixedUpdate(BranoVex.EventDispatcher.Unity.UnityEventListeners.UnityFixedUpdateEvent fixedUpdateEvent) {
       if (Enabled && loadingStatus != null) {
         UpdateProgress(loadingStatus.Progress);
         if (loadingStatus.IsDone && CanDisableLoadingScreen()) {

@@ -1,5 +1,6 @@
 namespace BranoVex.EventDispatcher
 {
+	[CmnTools.Suice.ImplementedBy(typeof(GlobalEventDispatcher))]
 	public interface IGlobalEventDispatcher
 	{
 		void BroadcastEvent(DispatchedEvent ev);

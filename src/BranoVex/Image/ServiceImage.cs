@@ -1,11 +1,9 @@
 using System;
 using CmnTools.Suice;
-using CmnTools.Suice.Impl;
 using BranoVex.Data;
 using BranoVex.Interface;
 using BranoVex.Interface.Views;
 using BranoVex.Localization;
-using BranoVex.Platforms;
 using BranoVex.SocialPlatforms.Facebook;
 using BranoVex.Util.Precondition;
 using UnityEngine;

@@ -1,15 +1,11 @@
 using System.Collections.Generic;
 using CmnTools.Suice;
-using CallezaCommon;
-using CallezaCommonUtil;
 using Calleza.Packets;
 using BranoVex.Config;
 using BranoVex.Data;
 using BranoVex.EventDispatcher;
 using BranoVex.Interface;
 using BranoVex.Network.Packets;
-using BranoVex.Platforms;
-using BranoVex.Util.Logging;
 using BranoVex.Purchase;
 using BranoVex.Sales;
 using System.Linq;

@@ -1,11 +1,8 @@
 using CmnTools.Suice;
-using CallezaCommon;
 using BranoVex.Analytics;
 using BranoVex.Config;
 
-using BranoVex.Platforms;
 using BranoVex.SocialPlatforms.Facebook;
-using BranoVex.Util.Logging;
 using BranoVex.Flurry;
 using BranoVex.Unirate;
 using BranoVex.Purchase;

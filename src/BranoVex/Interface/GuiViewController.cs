@@ -4,7 +4,6 @@ using CmnTools.Suice;
 using BranoVex.Animation;
 using BranoVex.Animation.Tween;
 using BranoVex.Data;
-using BranoVex.Debugging;
 using BranoVex.Util;
 using BranoVex.Util.Precondition;
 using UnityEngine;

@@ -2,6 +2,7 @@ using System;
 using CmnTools.Suice;
 using BranoVex.EventDispatcher;
 using BranoVex.Network;
+using BranoVex.Network.Packets;
 using System.Collections.Generic;
 using Calleza.Packets;
 using BranoVex.Rank.Event;

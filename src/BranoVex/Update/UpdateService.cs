@@ -1,5 +1,6 @@
 using CmnTools.Suice;
 using BranoVex.Config;
+using BranoVex.Data;
 using BranoVex.EventDispatcher;
 using BranoVex.Interface;
 using BranoVex.Interface.Common.PopupConfirmation;
@@ -83,7 +84,7 @@ namespace BranoVex.Update
 		[EventListener]
 		void OnAuthResponse (BranoVex.Auth.Event.EventAuthResponse evt)
 		{
-			if(evt.Response == AuthResponseType.SUCCESS) {
+			if(evt.Response == BranoVex.Auth.AuthResponse.SUCCESS) {
 				intervalUpdate.IncrementCount();
 			}
 		}

@@ -1,7 +1,6 @@
 using BranoVex.Network.Buffer;
 using BranoVex.Network.Packets;
 using BranoVex.Network;
-using Calleza.Models;
 using Rummy.GameTable.Model;
 using BranoVex.Network;
 

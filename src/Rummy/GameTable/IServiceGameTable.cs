@@ -1,5 +1,4 @@
 using CmnTools.Suice;
-using BranoVex.MvvmCross.Interface;
 using BranoVex.Network;
 using Rummy.Config;
 using Rummy.GameState;

@@ -11,39 +11,19 @@ using BranoVex.Interface;
 using BranoVex.Interface.Common.PopupConfirmation;
 using BranoVex.Interface.Element;
 using BranoVex.Interface.Views;
-using BranoVex.State.Event;
 using BranoVex.Network;
 using BranoVex.Network.Packets;
-using BranoVex.Res.Interface;
-using BranoVex.Rest.Interface;
-using BranoVex.Store;
-using BranoVex.Text.Interface;
-using BranoVex.User.Event;
 using BranoVex.Util;
-using BranoVex.Image.Event;
 using Rummy.GameState.Event;
 using CmnTools.Suice;
 using Rummy.Config;
 using Rummy.GameTable.Event;
 using Rummy.GameTable.Model;
-using Rummy.IAP.Event;
 using Rummy.Lobby.Event;
-using Rummy.Pool.GameScene.Interface;
-using Rummy.Store.Event;
-using Rummy.StaticData.Event;
 using Rummy.Interface;
-using Toolbox.Json;
 using BranoVex.SocialPlatforms.Facebook;
-using Rummy.PopupPoolSettings.Event;
 using Rummy.PopupFacebookConnect.Interface;
-using BranoVex.Net.Event;
-using Rummy.Player.Event;
-using Rummy.AlertError.Event;
-using Rummy.AlertError.Interface;
 using BranoVex.Interface.Common.Notification;
-using BranoVex.Interface.Views.BossBattle;
-using Rummy.Config.Interface;
-using BranoVex.Interface.Common.Dialog;
 using BranoVex.Shutdown;
 using Rummy.PopupIAP.Interface;
 using Rummy.Player.Model;
@@ -126,7 +106,7 @@ namespace Rummy.Lobby
         /// </summary>
         bool HasEnoughChips(GameType gameType)
         {
-            bool hasEnoughChips = myPlayerData.PlayerData.PlayerInfoData.Chips.Data >= (gameType == GameType.RUMMY_POINTS ? serverConfig.MinChipsForPointsRummy.Data : (gameType == GameType.POOL_101 ? serverConfig.MinChipsForPool101.Data : serverConfig.MinChipsForPool201.Data));
+            bool hasEnoughChips = myPlayerData.PlayerData.PlayerInfoData.Chips.Data >= (gameType == GameType.POINT ? serverConfig.MinChipsForPointsRummy.Data : (gameType == GameType.POOL_101 ? serverConfig.MinChipsForPool101.Data : serverConfig.MinChipsForPool201.Data));
             if (!hasEnoughChips)
             {
                 guiService.ShowConfirmationPopup(

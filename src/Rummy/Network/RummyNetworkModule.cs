@@ -1,6 +1,5 @@
 using BranoVex.Network;
 using Calleza.Packets;
-using Rummy.Module.Interface;
 using Toolbox.Util;
 using CmnTools.Suice;
 using Rummy.Config;

@@ -1,9 +1,8 @@
 using System;
 using BranoVex.Data;
 using BranoVex.EventDispatcher.Unity.UnityEventListeners;
-using BranoVex.Image.Interface;
 using BranoVex.Interface.Element;
-using BranoVex.StaticData.Event;
+using BranoVex.Interface.Views;
 using BranoVex.Util;
 using Calleza.Packets;
 using UnityEngine;

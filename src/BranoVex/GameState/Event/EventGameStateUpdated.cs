@@ -36,7 +36,7 @@ namespace BranoVex.GameState.Event
         /// </summary>
         public float TimeSinceGameStartup()
         {
-            return IsGameStarted() ? Time.realtimeSinceStartup : 0;
+            return IsGameStarted() ? UnityEngine.Time.realtimeSinceStartup : 0;
         }
     }
 }

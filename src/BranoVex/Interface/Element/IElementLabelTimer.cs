@@ -1,4 +1,3 @@
-using CmnTools.Timer;
 using BranoVex.Util.Extension;
 using System;
 

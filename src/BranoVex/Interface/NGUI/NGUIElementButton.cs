@@ -1,5 +1,4 @@
 using BranoVex.Interface.Element;
-using BranoVex.Logger;
 using BranoVex.Util.Precondition;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using BranoVex.Interface.Element;
-using BranoVex.Logger;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using BranoVex.Animation.Tween;
 using BranoVex.Data;
 using BranoVex.Interface.Element;
-using BranoVex.Logger;
 using BranoVex.Util.Extension;
 using BranoVex.Util.Precondition;
 using UnityEngine;

@@ -155,9 +155,9 @@ namespace Rummy.GameTable.Interface {
         private void SetupPlayer() {
             this.rummyPlayers = new RummyPlayers(this.GuiService, this.serviceProfile, taskManager, serviceFriend);
             this.rummyPlayers.Initialize(View.GetSubView(ElementsViewGameTable.PlayerUser),
-                View.GetSubView(ElementsViewGameTable.DynamicPlayerGame0),
+                new[] { View.GetSubView(ElementsViewGameTable.DynamicPlayerGame0),
                 View.GetSubView(ElementsViewGameTable.DynamicPlayerGame1),
-                View.GetSubView(ElementsViewGameTable.DynamicPlayerGame2));
+                View.GetSubView(ElementsViewGameTable.DynamicPlayerGame2) });
         }
 
         private void SetupDecks() {
@@ -168,10 +168,10 @@ namespace Rummy.GameTable.Interface {
 
             rummyDeck.SetupAnchors(View.GetElement(ElementsViewGameTable.DynamicDeckOpen),
                 View.GetElement(ElementsViewGameTable.ElementAnchorDeckMyPlayerDraw),
-                View.GetElement(ElementsViewGameTable.ElementAnchorDeckMyPlayer),
+                new[] { View.GetElement(ElementsViewGameTable.ElementAnchorDeckMyPlayer),
                 View.GetElement(ElementsViewGameTable.ElementAnchorDeckPlayerGame0),
                 View.GetElement(ElementsViewGameTable.ElementAnchorDeckPlayerGame1),
-                View.GetElement(ElementsViewGameTable.ElementAnchorDeckPlayerGame2));
+                View.GetElement(ElementsViewGameTable.ElementAnchorDeckPlayerGame2) });
         }
 
         private void SetupHand() {
@@ -317,7 +317,7 @@ namespace Rummy.GameTable.Interface {
             // The finish confirmation is only valid while playing. Once the state moves to
             // anything else, the open popup is closed so it cannot submit a finish for a turn that
             // is no longer active.
-            if (finishConfirmationPopupActive && gamerState != RummyGamerState.PLAYING) {
+            if (finishConfirmationPopupActive && gamerState != RummyGamerState.ACTIVE_TURN) {
                 Debug.Log("dismissing common popup confirmation: " + gamerState);
                 GuiService.ClosePopup<ControllerCommonPopupConfirmation>();
             }

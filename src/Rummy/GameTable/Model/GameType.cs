@@ -9,6 +9,7 @@ namespace Rummy.GameTable.Model
         /// </summary>
         POINT = 0,
         POOL_101 = 1,
-        POOL_201 = 2
+        POOL_201 = 2,
+        TEST = 3
     }
 }

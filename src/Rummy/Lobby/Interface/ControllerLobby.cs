@@ -126,9 +126,9 @@ namespace Rummy.Lobby.Interface
             // Subscribed on each SetupInterface call; a tile changed later repositions the grid on
             // its own.
             serverConfig.FbFriendInvitationPlayReward.OnUpdatedEvent += UpdateInviteFriendBonus;
-            serverConfig.PointsRummyEnabled.OnUpdatedEvent += UpdatePointsRummyEnabled;
-            serverConfig.Pool101RummyEnabled.OnUpdatedEvent += UpdatePool101RummyEnabled;
-            serverConfig.Pool201RummyEnabled.OnUpdatedEvent += UpdatePool201RummyEnabled;
+            serverConfig.PointsRummyEnabled.OnUpdatedEvent += enabled => UpdatePointsRummyEnabled(enabled);
+            serverConfig.Pool101RummyEnabled.OnUpdatedEvent += enabled => UpdatePool101RummyEnabled(enabled);
+            serverConfig.Pool201RummyEnabled.OnUpdatedEvent += enabled => UpdatePool201RummyEnabled(enabled);
             UpdateServerConfig();
         }
 

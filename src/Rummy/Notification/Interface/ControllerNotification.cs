@@ -2,8 +2,6 @@ using System;
 using Rummy.Config;
 using Rummy.GameTable.Event;
 using Rummy.GameTable.Model;
-using Rummy.Notification.Interface.Fonts;
-using Rummy.Notification.Interface.Views;
 using CmnTools.Suice;
 using Rummy.Interface;
 using BranoVex.Data;

@@ -1,21 +1,13 @@
 using System;
 using Calleza.Packets;
 using BranoVex.Data;
-using BranoVex.Image.Interface;
-using BranoVex.Image.Interface.Require;
-using BranoVex.Images.Interface;
 using BranoVex.Interface;
 using BranoVex.Interface.Element;
-using BranoVex.Interface.Element.GameTable;
 using BranoVex.Interface.Views;
-using BranoVex.Interface.Views.BossBattle;
-using BranoVex.StaticData.Interface;
-using BranoVex.User.Event;
 using BranoVex.Util;
 using UnityEngine;
 using CmnTools.Suice;
 using Rummy.Lobby.Interface;
-using Rummy.Player.Interface;
 using BranoVex.EventDispatcher;
 using BranoVex.Localization;
 using BranoVex.Auth.Event;
@@ -95,7 +87,7 @@ namespace Rummy.Player.Model
 		[EventListener]
 		void OnSuccessfullyAuthed(EventAuthResponse authResponse)
 		{
-			if (authResponse.Response ==  AuthResponse.AUTH_COMPLETE)
+			if (authResponse.Response ==  AuthResponse.SUCCESS)
 			{
 				// The profile image is requested only after auth is complete. The callback
 				// replaces the texture in place.

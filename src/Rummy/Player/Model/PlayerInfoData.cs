@@ -1,5 +1,4 @@
 using UnityEngine;
-using BranoVex.MVC;
 using BranoVex.Util.Precondition;
 using BranoVex.Data;
 

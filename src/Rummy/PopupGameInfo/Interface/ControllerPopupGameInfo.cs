@@ -276,7 +276,7 @@ namespace Rummy.PopupGameInfo.Interface
             GuiService.ExecuteWhenPopupIsEnabled<ControllerPopupGameInfo>(() =>
             {
                 // Every game type except POINTS is treated as a pool table.
-                if (tableData.Config.gameType != GameType.POINTS)
+                if (tableData.Config.gameType != GameType.POINT)
                 {
                     ShowPoolLayout(tableData.Config.pointRummyValue);
                     // POOL_101 uses drop penalties 20, 40 and 80; other pool types use 25, 50 and
@@ -309,7 +309,7 @@ namespace Rummy.PopupGameInfo.Interface
         {
             switch (variant)
             {
-                case GameVariant.VARIANT_13_CARDS:
+                case GameVariant.THIRTEEN_CARD:
                     return GameDataKeyHelper.ToLocalizationText(GameDataKey.GameInfo_Variant_13Cards_Message);
                 default:
                     throw new Exception("Variant not recognized");

@@ -113,7 +113,7 @@ namespace Rummy.PopupGameResult.Interface
                                                             {
                                                                 // Classic games show only the game id, while other
                                                                 // game types also show the hand id.
-                                                                if (tableData.Config.gameType == GameType.CLASSIC)
+                                                                if (tableData.Config.gameType == GameType.POINT)
                                                                 {
                                                                     UpdateGameId(gameData.GameId.Data);
                                                                 }

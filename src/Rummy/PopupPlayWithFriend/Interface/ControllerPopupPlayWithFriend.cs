@@ -3,7 +3,6 @@ using CmnTools.Suice;
 using Calleza.Packets;
 using BranoVex.Auth;
 using BranoVex.Interface;
-using BranoVex.Interface.Common.PopupGenerator;
 using BranoVex.Interface.Common.PopupPlayWithFriend;
 using BranoVex.Interface.Element;
 using BranoVex.Interface.Views;

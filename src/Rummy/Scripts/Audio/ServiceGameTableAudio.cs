@@ -66,7 +66,7 @@ namespace Rummy.Scripts.Audio
         private void OnMyPlayerStateUpdated(RummyGamerState gamerState)
         {
             // Any state other than STARTED ends the turn and stops the countdown sound.
-            if (gamerState != RummyGamerState.STARTED)
+            if (gamerState != RummyGamerState.ACTIVE_TURN)
             {
                 isMyPlayersTurn = false;
                 serviceAudio.StopTimerSound();

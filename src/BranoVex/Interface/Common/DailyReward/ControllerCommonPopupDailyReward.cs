@@ -5,7 +5,6 @@ using BranoVex.EventDispatcher;
 using BranoVex.Interface.Common.DailyReward;
 using BranoVex.Interface.Element;
 using BranoVex.Interface.Views;
-using ValroniaUtils;
 using Rummy.Interface;
 using UnityEngine;
 

@@ -14,9 +14,6 @@ using BranoVex.Interface.Element;
 using BranoVex.Interface.Views;
 using BranoVex.InviteFriend;
 using BranoVex.Localization;
-using BranoVex.Lobby.Profiles;
-using BranoVex.NativeShare.Event;
-using BranoVex.Players;
 using BranoVex.SocialPlatforms.Facebook;
 using BranoVex.Util;
 using BranoVex.Util.Extension;
@@ -117,7 +114,7 @@ namespace BranoVex.Interface.Common.Lobby {
 
     protected void OnClickInviteFriend(GuiElement el) {
       // A guest has no Facebook account to invite from, so the guest is asked to connect first.
-      if (ServiceLogin.AuthType == PlayerAuthenticationResponse.AuthTypes.GUEST) {
+      if (ServiceLogin.AuthType == AuthenticationType.Device) {
         GuiService.OpenPopup<PopupFacebookConnect.ControllerCommonPopupFacebookConnect>();
       } else {
         ServiceFacebook.ShowPlayerInviteDialog(null);

@@ -24,7 +24,7 @@ namespace BranoVex.Interface.Common.Notification {
 
         public TaskNotification(DataContainer<LocalizationText> localizationText,
         EnumGameState gameState, EnumNotificationPriority priority,
-        long durationMs = 3000, NotificationStyle style = NotificationStyle.CENTER, ClientActionLinkInfo link = null) {
+        long durationMs = 3000, NotificationStyle style = NotificationStyle.NORMAL, ClientActionLinkInfo link = null) {
             Link = link;
             Style = style;
             Priority = priority;

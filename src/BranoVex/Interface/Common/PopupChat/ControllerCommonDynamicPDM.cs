@@ -6,10 +6,8 @@ using BranoVex.Interface.Element;
 using BranoVex.Interface.Views;
 using BranoVex.Player;
 using BranoVex.Util;
-using Rummy.Chat;
 using Rummy.Interface;
 using Rummy.Interface.Views;
-using Rummy.PB;
 using UnityEngine;
 
 namespace BranoVex.Interface.Common.PopupChat {

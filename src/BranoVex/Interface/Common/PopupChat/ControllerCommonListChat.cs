@@ -2,7 +2,6 @@ using BranoVex.Data;
 using BranoVex.Interface.Common.PopupGameRequest;
 using BranoVex.Interface.Element;
 using BranoVex.Interface.Views;
-using BranoVex.Interface.Common.Popup;
 
 namespace BranoVex.Interface.Common.PopupChat {
   /// <summary>

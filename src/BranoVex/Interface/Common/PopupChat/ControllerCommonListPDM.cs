@@ -1,6 +1,5 @@
 using System;
 using BranoVex.Interface.Element;
-using Rummy.Interface.Element;
 
 namespace BranoVex.Interface.Common.PopupChat {
   /// <summary>

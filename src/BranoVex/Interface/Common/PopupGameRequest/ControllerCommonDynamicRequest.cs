@@ -85,7 +85,7 @@ namespace BranoVex.Interface.Common.PopupGameRequest
 
 			// Any type other than FriendRequest, including null, falls back to the game-request
 			// text.
-			LabelDescription.SetGameDataText(TypeRequest == TypeRequest.FriendRequest ? Interface.Views.GameDataKey.FRIEND_REQUEST : Interface.Views.GameDataKey.GAME_REQUEST, true);
+			LabelDescription.SetGameDataText(TypeRequest == TypeRequest.FriendRequest ? Interface.Views.GameDataKey.ViewCommonPopupRequest_FriendRequest_Message : Interface.Views.GameDataKey.ViewCommonPopupRequest_GameRequest_Message, true);
             
             // The picture arrives asynchronously; a recycled row may briefly show its previous
             // texture.

@@ -8,7 +8,6 @@ using BranoVex.Interface.PoolManager;
 using BranoVex.Purchase;
 using BranoVex.Util.Precondition;
 using Rummy.Interface;
-using Rummy.Interface.Common.PopupIAP;
 using UnityEngine;
 
 namespace BranoVex.Interface.Common.PopupIAP {

@@ -10,7 +10,6 @@ using BranoVex.Interface.Element;
 using BranoVex.Interface.Views;
 using BranoVex.Purchase;
 using Rummy.Interface;
-using Rummy.Interface.Common.PopupIAP;
 using UnityEngine;
 
 namespace BranoVex.Interface.Common.PopupIAP {

@@ -4,7 +4,6 @@ using BranoVex.Interface.Common.PopupInviteFriend;
 using BranoVex.Interface.Element;
 using BranoVex.SocialPlatforms.Facebook;
 using Rummy.Interface;
-using Rummy.Interface.Common.PopupInviteFriend;
 using UnityEngine;
 
 namespace BranoVex.Interface.Common.PopupInviteFriend {

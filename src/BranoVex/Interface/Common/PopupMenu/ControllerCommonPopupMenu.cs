@@ -6,12 +6,6 @@ using BranoVex.Interface.Common.PopupSetting;
 using BranoVex.Interface.Element;
 using BranoVex.Interface.Views;
 using BranoVex.Tapjoy;
-using Rummy.Interface.Common.PopupHowToPlay;
-using Rummy.Interface.Common.PopupIAP;
-using Rummy.Interface.Common.PopupLucky7;
-using Rummy.Interface.Common.PopupMenu;
-using Rummy.Interface.Common.PopupSetting;
-using Rummy.Interface.Common.PopupSpinAndWin;
 using UnityEngine;
 
 namespace BranoVex.Interface.Common.PopupMenu {

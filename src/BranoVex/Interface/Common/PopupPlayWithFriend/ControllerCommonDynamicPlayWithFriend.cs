@@ -1,7 +1,6 @@
 using System;
 using BranoVex.Interface.Element;
 using BranoVex.Util.Precondition;
-using BranoVex.Data.Icon;
 using BranoVex.Image;
 using BranoVex.Friend;
 

@@ -1,11 +1,9 @@
 using System;
 using BranoVex.Data;
 using BranoVex.EventDispatcher;
-using BranoVex.EventDispatcher.Builder;
 using BranoVex.Interface.Common.PopupFacebookConnect;
 using BranoVex.Interface.Element;
 using BranoVex.Animation.Tween;
-using BranoVex.Data.Icon;
 using UnityEngine;
 using BranoVex.InviteFriend;
 using BranoVex.Auth;

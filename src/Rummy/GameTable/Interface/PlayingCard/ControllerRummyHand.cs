@@ -148,7 +148,7 @@ namespace Rummy.GameTable.Interface.PlayingCard
 
 					ControllerRummyHandGroup rummyHandGroup;
 					result = groupCollection.TryGetValue ((short)group.groupId, out rummyHandGroup)
-					&& rummyHandGroup.CardGroup.EqualsCardGroup (group);
+					&& rummyHandGroup.CardGroup.cards.SequenceEqual (group.cards);
 				}
 			} else {
 				result = false;

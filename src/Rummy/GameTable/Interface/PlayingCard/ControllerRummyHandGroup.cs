@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Calleza.Packets;
 using BranoVex.CardGame.Model;
+using BranoVex.Interface;
 using Rummy.GameTable.Interface.PlayingCard;
 
 namespace Rummy.GameTable.Interface.PlayingCard

@@ -1,4 +1,3 @@
-using BranoVex.DragDrop;
 using UnityEngine;
 
 namespace Rummy.GameTable.Interface.PlayingCard

@@ -1,8 +1,6 @@
-using BranoVex.Animation.Easing;
 using BranoVex.Animation.Tween;
 using BranoVex.CardGame.Model;
 using BranoVex.Interface;
-using BranoVex.Util.Animation;
 using BranoVex.Util.Precondition;
 using Rummy.GameTable.Interface.Player;
 using Rummy.GameTable.Interface.PlayingCard;

@@ -4,27 +4,17 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using BranoVex.Interface;
-using Core.Util;
-using BranoVex.Util.Animation;
 using Calleza.Packets;
 using Rummy.Interface;
-using Rummy.Settings;
 using Rummy.Player.Model;
-using BranoVex.Util.Collection;
 using Rummy.GameTable.Model;
 using BranoVex.Data;
-using Rummy.Player.View;
 using Rummy.GameTable.Interface.Player;
-using Rummy.AppEvent;
-using Rummy.Enum;
 using BranoVex.Animation.Tween;
 using BranoVex.CardGame.Model;
-using BranoVex.Animation.Easing;
 using Rummy.GameTable.Interface.PlayingCard;
-using BranoVex.Main;
 using BranoVex.Util.Precondition;
 using BranoVex.Audio;
-using Rummy.AppConfig;
 
 namespace Rummy.GameTable.Interface.PlayingDeck
 {
