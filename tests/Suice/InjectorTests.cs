@@ -158,7 +158,7 @@ namespace Rummy.Tests.Suice
 		}
 
 		[Fact]
-		public void ListenerMayResolveASingletonThatIsStillBeingCreated()
+		public void ListenerThatResolvesASingletonAlsoSeesItAndItsDependencies()
 		{
 			Injector injector = new Injector();
 			injector.RegisterModule(new SingletonThingModule());

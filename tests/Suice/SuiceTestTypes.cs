@@ -33,10 +33,17 @@ namespace Rummy.Tests.Suice
 		public bool IsActivityOn { get; set; }
 	}
 
-	public class Initialized : InitializeDependency
+	public abstract class InjectedFieldBase
 	{
 		[Inject]
-		private Thing field;
+		protected Thing field;
+	}
+
+	/// <summary>
+	/// The [Inject] field sits in the base class, as APacketReceivedService.connection does.
+	/// </summary>
+	public class Initialized : InjectedFieldBase, InitializeDependency
+	{
 
 		public Plain FromConstructor;
 		public bool FieldSetAtInitialize;
