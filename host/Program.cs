@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading;
+
+namespace Host
+{
+    /// <summary>
+    /// Starts the game and runs its frame loop, taking one command a line from standard input. The
+    /// game's log goes to standard error; what the commands print goes to standard output.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            TextWriter output = Console.Out;
+            Console.SetOut(Console.Error);
+
+            BlockingCollection<string> lines = new BlockingCollection<string>();
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.In.ReadLine()) != null)
+                {
+                    lines.Add(line);
+                }
+                lines.CompleteAdding();
+            });
+            reader.IsBackground = true;
+            reader.Start();
+
+            HostGame game = new HostGame();
+            game.Start();
+            while (!game.Finished && !lines.IsCompleted)
+            {
+                string line;
+                if (lines.TryTake(out line))
+                {
+                    if (Console.IsInputRedirected)
+                    {
+                        output.WriteLine("> " + line);
+                    }
+                    output.Write(game.Command(line));
+                }
+                else
+                {
+                    game.Wait(HostGame.FrameSeconds);
+                    output.Write(game.Changes());
+                }
+                output.Flush();
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+using Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Rummy.Tests.Jobs
+{
+    /// <summary>
+    /// The real start as ./start joins it: the game server stand-in as its own process on the
+    /// configured loopback port (with its player records in a temp folder), and the host with its
+    /// start scene, frame loop and typed commands, in-process with its PlayerPrefs in the same folder.
+    /// </summary>
+    public sealed class Play : IDisposable
+    {
+        private const int Port = 9339;
+        private readonly Process server;
+        private readonly StringBuilder serverLog = new StringBuilder();
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "rummy-test-" + Guid.NewGuid().ToString("N"));
+        public HostGame Game;
+
+        public Play(params string[] serverArgs)
+        {
+            Directory.CreateDirectory(Folder);
+            var start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
+            };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
+            start.ArgumentList.Add("--data");
+            start.ArgumentList.Add(Path.Combine(Folder, "players.json"));
+            foreach (string arg in serverArgs)
+            {
+                start.ArgumentList.Add(arg);
+            }
+            server = Process.Start(start);
+            server.OutputDataReceived += (s, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
+            server.ErrorDataReceived += (s, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            WaitForServer();
+            StartGame();
+        }
+
+        /// <summary>Starts the game (again): a restart keeps the PlayerPrefs file, so it is the same device.</summary>
+        public void StartGame()
+        {
+            Game = new HostGame(Path.Combine(Folder, "prefs.json"));
+            Game.Start();
+        }
+
+        public string Do(string command)
+        {
+            return Game.Command(command);
+        }
+
+        /// <summary>A typed command on the server stand-in's standard input.</summary>
+        public void Server(string command)
+        {
+            server.StandardInput.WriteLine(command);
+            server.StandardInput.Flush();
+        }
+
+        public string ServerLog
+        {
+            get { lock (serverLog) return serverLog.ToString(); }
+        }
+
+        /// <summary>Runs the game until `show` prints the text, and returns that screen.</summary>
+        public string WaitFor(string text, float seconds = 15)
+        {
+            var clock = Stopwatch.StartNew();
+            string screen = Do("show");
+            while (!screen.Contains(text))
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "no \"" + text + "\" on the screen:\n" + screen);
+                Game.Wait(0.2f);
+                screen = Do("show");
+            }
+            return screen;
+        }
+
+        /// <summary>Logs in as guest from the login screen and waits for the lobby.</summary>
+        public string LoginAsGuest()
+        {
+            WaitFor("ButtonGuestLogin");
+            Do("click ButtonGuestLogin");
+            return WaitFor("MappedLabelName: \"");
+        }
+
+        /// <summary>A field of the server's record of this device's player (from its JSON file).</summary>
+        public JsonElement Player(string field)
+        {
+            using var doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(Folder, "players.json")));
+            foreach (JsonElement player in doc.RootElement.EnumerateArray())
+            {
+                if (player.GetProperty("DeviceId").ToString() == UnityEngine.Headless.Engine.DeviceId)
+                {
+                    return player.GetProperty(field).Clone();
+                }
+            }
+            throw new InvalidOperationException("no player for this device");
+        }
+
+        private void WaitForServer()
+        {
+            var clock = Stopwatch.StartNew();
+            while (true)
+            {
+                try
+                {
+                    using (new TcpClient("localhost", Port)) return;
+                }
+                catch (SocketException)
+                {
+                    Assert.False(server.HasExited, "the server stopped:\n" + ServerLog);
+                    Assert.True(clock.Elapsed.TotalSeconds < 30, "the server does not answer:\n" + ServerLog);
+                    Thread.Sleep(100);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            UnityEngine.Headless.Engine.Reset();
+            if (!server.HasExited)
+            {
+                server.Kill(true);
+                server.WaitForExit();
+            }
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+    }
+}
