@@ -19,7 +19,8 @@ namespace Rummy.Tests.Jobs
     /// </summary>
     public sealed class Play : IDisposable
     {
-        private const int Port = 9339;
+        private static readonly int Port = ((BranoVex.Config.BranoVexConfig)UnityEngine.Resources.Load("Config/BranoVexConfig",
+            typeof(BranoVex.Config.BranoVexConfig))).NetworkConfig.GetServerInfo().Port;
         private readonly Process server;
         private readonly StringBuilder serverLog = new StringBuilder();
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "rummy-test-" + Guid.NewGuid().ToString("N"));

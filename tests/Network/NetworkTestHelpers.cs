@@ -9,67 +9,6 @@ using CmnTools.Suice;
 namespace Rummy.Tests.Network
 {
     /// <summary>
-    /// Writes packets as the server does. The client's writers leave each nested length slot at 0;
-    /// GetPacketId is called right after such a slot is written, so here it measures the nested
-    /// packet and puts its byte count into the slot that the protocol saw last.
-    /// </summary>
-    public class ServerPacketWriter : PacketFactory
-    {
-        readonly SlotRecordingProtocol slots = new SlotRecordingProtocol();
-
-        public ServerPacketWriter()
-        {
-            Protocol = slots;
-            Initialize();
-        }
-
-        public override PacketId GetPacketId(Packet packet)
-        {
-            ByteBuffer buffer = slots.LastShortBuffer;
-            int slot = slots.LastShortPosition;
-            PacketId id = base.GetPacketId(packet);
-            packet.SetPacketId(id);
-            ByteBuffer measure = ByteBuffer.allocate(ConnectionSettings.BUFFER_SIZE);
-            packet.WritePacketBody(Protocol, measure, this);
-            buffer.putShort(slot, (short)measure.Position);
-            return id;
-        }
-
-        /// <summary>
-        /// A frame: the 16-bit length that counts itself, the id, the fields.
-        /// </summary>
-        public byte[] Frame(Packet packet)
-        {
-            ByteBuffer buffer = ByteBuffer.allocate(ConnectionSettings.BUFFER_SIZE);
-            buffer.position(2);
-            packet.SetPacketId(base.GetPacketId(packet));
-            packet.WritePacketBody(Protocol, buffer, this);
-            int size = buffer.Position;
-            buffer.putShort(0, (short)size);
-            byte[] frame = new byte[size];
-            Array.Copy(buffer.array(), frame, size);
-            return frame;
-        }
-
-        class SlotRecordingProtocol : Protocol
-        {
-            public ByteBuffer LastShortBuffer;
-            public int LastShortPosition;
-
-            public SlotRecordingProtocol() : base(PacketIdType.SHORT)
-            {
-            }
-
-            public override void WriteShort(ByteBuffer buf, int value)
-            {
-                LastShortBuffer = buf;
-                LastShortPosition = buf.Position;
-                base.WriteShort(buf, value);
-            }
-        }
-    }
-
-    /// <summary>
     /// The client's reading path (APacketReceivedService) with the packets it parses collected
     /// instead of queued for the update loop.
     /// </summary>

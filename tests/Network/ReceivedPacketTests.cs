@@ -18,7 +18,7 @@ namespace Rummy.Tests.Network
     /// </summary>
     public class ReceivedPacketFieldTests
     {
-        readonly ServerPacketWriter server = new ServerPacketWriter();
+        readonly GameServer.Wire server = new GameServer.Wire();
 
         Packet ReadAsClient(Packet sent)
         {
@@ -148,7 +148,7 @@ namespace Rummy.Tests.Network
     /// </summary>
     public class ReceivedFramingTests : IDisposable
     {
-        readonly ServerPacketWriter server = new ServerPacketWriter();
+        readonly GameServer.Wire server = new GameServer.Wire();
         readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         readonly CollectingPacketService service;
         readonly BranoVex.Network.Socket clientSocket;
