@@ -47,6 +47,13 @@ namespace Host
         private bool quitReported;
 
         /// <summary>
+        /// The real time since the start and the game time run so far: frames catch up with the
+        /// real clock after commands that take time, so that the game's timers keep the server's pace.
+        /// </summary>
+        private readonly Stopwatch realClock = new Stopwatch();
+        private double gameSeconds;
+
+        /// <summary>
         /// Resets the engine; a PlayerPrefs file (and with it the device id kept beside it) may be given.
         /// </summary>
         public HostGame(string playerPrefsPath = null)
@@ -66,13 +73,16 @@ namespace Host
         public void Start()
         {
             Engine.SceneLoader = LoadScene;
+            Engine.PrefabLoader = LoadPrefab;
             injector = StartScene.Build();
+            realClock.Start();
             Tick();
         }
 
         public void Tick()
         {
             Engine.Tick(FrameSeconds);
+            gameSeconds += FrameSeconds;
             Track();
         }
 
@@ -81,11 +91,10 @@ namespace Host
         /// </summary>
         public void Wait(float seconds)
         {
-            Stopwatch clock = Stopwatch.StartNew();
             for (int frame = 1; frame * FrameSeconds <= seconds + 1e-4f && !Finished; frame++)
             {
                 Tick();
-                int ahead = (int)(frame * FrameSeconds * 1000 - clock.ElapsedMilliseconds);
+                int ahead = (int)((gameSeconds - realClock.Elapsed.TotalSeconds) * 1000);
                 if (ahead > 0)
                 {
                     Thread.Sleep(ahead);
@@ -199,6 +208,22 @@ namespace Host
             Transform layer = ViewBuilder.NewChild(Controller(sceneName).InterfaceLayerData.Data.ToString(), camera).transform;
             ViewBuilder.BuildView(sceneName, ViewBuilder.ViewEnum(sceneName), layer);
             root.SetActive(true);
+        }
+
+        /// <summary>
+        /// A prefab the game loads from Resources and instantiates as a view: built from its Elements
+        /// enum under a hidden holder, so that only its copies wake.
+        /// </summary>
+        private static GameObject LoadPrefab(string path)
+        {
+            Type elements = ViewBuilder.FindEnum(path == "GenericButton" ? "ElementsPrefabButton" : null);
+            if (elements == null)
+            {
+                return null;
+            }
+            GameObject holder = new GameObject("Prefab " + path);
+            holder.SetActive(false);
+            return ViewBuilder.BuildView(path, elements, holder.transform);
         }
 
         /// <summary>

@@ -29,6 +29,10 @@ namespace Host
             reader.IsBackground = true;
             reader.Start();
 
+            // Started by ./start, lines beginning with `server ` go to the game server's standard input.
+            string serverInput = Environment.GetEnvironmentVariable("RUMMY_SERVER_INPUT");
+            TextWriter server = serverInput == null ? null : new StreamWriter(serverInput) { AutoFlush = true };
+
             HostGame game = new HostGame();
             game.Start();
             while (!game.Finished && !lines.IsCompleted)
@@ -40,7 +44,14 @@ namespace Host
                     {
                         output.WriteLine("> " + line);
                     }
-                    output.Write(game.Command(line));
+                    if (server != null && line.StartsWith("server "))
+                    {
+                        server.WriteLine(line.Substring("server ".Length));
+                    }
+                    else
+                    {
+                        output.Write(game.Command(line));
+                    }
                 }
                 else
                 {

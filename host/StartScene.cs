@@ -6,7 +6,6 @@ using BranoVex.Interface.Element;
 using Rummy.BannerAds;
 using Rummy.DependencyInjection;
 using Rummy.Interface;
-using Rummy.NewRewards;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,6 +31,15 @@ namespace Host
             { "PooledPlayingCard", "ElementsDynamicPlayingCard" },
             { "PooledGroupedPlayingCard", "ElementsDynamicPlayingCard" },
             { "PooledPlayingCardGroup", "ElementsDynamicPlayingCardGroup" },
+        };
+
+        /// <summary>
+        /// Pools whose holder keeps copies of the row made beforehand (its Clone Prefab), and how many:
+        /// only those copies get the game data that a request row's mapped text needs.
+        /// </summary>
+        private static readonly Dictionary<string, int> PrefabCopies = new Dictionary<string, int>
+        {
+            { "PooledRequest", 8 },
         };
 
         /// <summary>
@@ -75,7 +83,16 @@ namespace Host
                 }
                 ElementPooledItem pooledItem = holder.AddComponent<ElementPooledItem>();
                 pooledItem.PrefabToClone = prefab.GetComponent<GuiView>();
-                pooledItem.PrefabItems = new GuiView[0];
+                int copies;
+                PrefabCopies.TryGetValue(item.Key, out copies);
+                pooledItem.PrefabItems = new GuiView[copies];
+                for (int i = 0; i < copies; i++)
+                {
+                    // Kept hidden as the scene keeps them; the holder's Awake wakes them once.
+                    GameObject copy = ViewBuilder.BuildView(prefab.name, ViewBuilder.FindEnum(item.Value), holder.transform);
+                    copy.SetActive(false);
+                    pooledItem.PrefabItems[i] = copy.GetComponent<GuiView>();
+                }
             }
             uiRoot.SetActive(true);
 
@@ -88,7 +105,6 @@ namespace Host
 
             new GameObject("AppLaunchCounter").AddComponent<AppLaunchCounter>();
             BuildBannerAds();
-            BuildRewardRegistration();
 
             return new GameObject("Injector").AddComponent<RummyInjector>();
         }
@@ -106,19 +122,6 @@ namespace Host
             SetField(handler, "m_AdButton", button.AddComponent<Button>());
             SetField(handler, "m_AdBtnImage", button.AddComponent<Image>());
             SetField(handler, "m_AdData", new BannerAdHandler.BannerAdData[0]);
-            canvas.SetActive(true);
-        }
-
-        /// <summary>
-        /// The reward registration canvas, hidden until opened.
-        /// </summary>
-        private static void BuildRewardRegistration()
-        {
-            GameObject canvas = new GameObject("RewardRegistration");
-            canvas.SetActive(false);
-            RewardRegistration registration = canvas.AddComponent<RewardRegistration>();
-            SetField(registration, "m_RegistrationCanvas", canvas.AddComponent<Canvas>());
-            SetField(registration, "m_BtnRegister", ViewBuilder.NewChild("ButtonRegister", canvas.transform).AddComponent<Button>());
             canvas.SetActive(true);
         }
 

@@ -229,6 +229,11 @@ namespace Host
                 ((NGUIElementSwitch)element).OnSpriteName = "switch_on";
                 ((NGUIElementSwitch)element).OffSpriteName = "switch_off";
             }
+            if (element is NGUIElementToggleSprite)
+            {
+                ((NGUIElementToggleSprite)element).OnSpriteName = "toggle_on";
+                ((NGUIElementToggleSprite)element).OffSpriteName = "toggle_off";
+            }
             if (element is NGUIElementScroll)
             {
                 // The grid the scroll's rows are laid out in.

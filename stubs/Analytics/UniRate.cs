@@ -1,6 +1,6 @@
 // Stand-in for the UniRate rating-prompt plug-in: counts uses (one per launch) in PlayerPrefs and answers
 // ShouldPromptForRating from its own thresholds (uses, days since first use, remind period, rated);
-// OpenRatePage records the rating and opens the store page (printed by Application.OpenURL).
+// OpenRatePage records the rating and opens the app's store page (printed by Application.OpenURL).
 using System;
 using UnityEngine;
 
@@ -75,7 +75,8 @@ public class UniRate : MonoBehaviour
 	public void OpenRatePage()
 	{
 		PlayerPrefs.SetInt(RatedKey, 1);
-		Application.OpenURL("market://details?id=" + marketPackageName);
+		// Like the plug-in, an unset package name means the app's own.
+		Application.OpenURL("market://details?id=" + (string.IsNullOrEmpty(marketPackageName) ? Application.bundleIdentifier : marketPackageName));
 	}
 
 	private static DateTime ReadDate(string key)

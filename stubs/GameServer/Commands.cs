@@ -16,14 +16,18 @@ namespace GameServer
   sessions | tables                    what is connected, what is played
   close KICK|BAN|SERVER_RESTART|...    SM_CONNECTION_CLOSED with that reason, then the connection closes
   drop                                 the connection closes without a word
+  down SECONDS                         the server stops listening and drops everyone, back after SECONDS
+  restart SECONDS                      SERVER_RESTART to everyone, then down for SECONDS
   versions MIN LATEST                  the version gate in SM_INIT from now on (drop to make clients reconnect)
-  shutdown                             SM_SET_SHUTDOWN_STATE now and at every later login
+  shutdown                             SM_SET_SHUTDOWN_STATE now to every connection and to every later one
   notify TEXT                          SM_NOTIFICATION banner
   popup ID HOURS URL|- TEXT            SM_DISPLAY_POPUPS: one popup with one button (OPEN_URL when a URL is given)
   chips N                              set the player's chips (SM_CHIPS_UPDATED)
+  finish                               at the player's table, the next computer seat to move finishes (first declare)
   game points|pool101|pool201 on|off   a game type on or off for joining and for later logins' SM_CONFIG
   friendrequest [MEMBER_ID]            a member of the population asks the player to be friends
   tableinvite [MEMBER_ID]              an online friend from the population invites the player to its table
+  online MEMBER_ID on|off              a member of the population comes online or goes offline (its friends hear of it)
   quit                                 stop the server";
 
         readonly Server server;
@@ -94,6 +98,17 @@ namespace GameServer
                 case "drop":
                     targets.ForEach(s => s.Drop());
                     break;
+                case "down":
+                    server.Down(int.Parse(args[0]));
+                    break;
+                case "restart":
+                    foreach (var session in server.Sessions.ToList())
+                    {
+                        session.Send(new SM_CONNECTION_CLOSED { reason = ConnectionCloseReason.SERVER_RESTART });
+                        session.Close();
+                    }
+                    server.Down(int.Parse(args[0]));
+                    break;
                 case "versions":
                     server.Settings.MinVersion = int.Parse(args[0]);
                     server.Settings.LatestVersion = int.Parse(args[1]);
@@ -101,7 +116,7 @@ namespace GameServer
                     break;
                 case "shutdown":
                     server.ShuttingDown = true;
-                    targets.ForEach(s => s.Send(new SM_SET_SHUTDOWN_STATE()));
+                    server.Sessions.ForEach(s => s.Send(new SM_SET_SHUTDOWN_STATE()));
                     break;
                 case "notify":
                     targets.ForEach(s => s.Notify("Notice", rest));
@@ -116,6 +131,16 @@ namespace GameServer
                         session.Send(new SM_CHIPS_UPDATED { chips = session.Player.Chips });
                     }
                     server.Store.Save();
+                    break;
+                case "finish":
+                    foreach (var session in targets)
+                    {
+                        Table table = server.TableOf(session.Player);
+                        if (table != null)
+                        {
+                            table.ComputerFinishes = true;
+                        }
+                    }
                     break;
                 case "game":
                     if (!server.Settings.SetGame(args[0], args[1] == "on"))
@@ -145,6 +170,20 @@ namespace GameServer
                         }
                     }
                     server.Store.Save();
+                    break;
+                case "online":
+                    PlayerRecord changed = server.Store.ById(long.Parse(args[0]));
+                    if (changed == null || !changed.Computer)
+                    {
+                        Console.WriteLine("no member of the population " + args[0]);
+                    }
+                    else
+                    {
+                        changed.Online = args[1] == "on";
+                        changed.Hosting &= changed.Online;
+                        server.TellFriends(changed);
+                        server.Store.Save();
+                    }
                     break;
                 default:
                     Console.WriteLine("unknown command; type `help`");

@@ -1,7 +1,8 @@
 // Stand-in for the game's server: a console program for this machine's loopback address, on the
 // host and port the client's own config names (Resources/Config/BranoVexConfig, read the way the
 // client reads it). Options: --port N, --min-version N, --latest-version N, --data FILE,
-// --chips N (starting chips), --turn-seconds N, --chest-minutes N, --off points|pool101|pool201.
+// --chips N (starting chips), --turn-seconds N, --declare-seconds N, --countdown-seconds N,
+// --result-seconds N, --chest-minutes N, --off points|pool101|pool201.
 // It reads typed commands from standard input (`help` lists them) and prints one line a packet.
 using System;
 using BranoVex.Config;
@@ -59,6 +60,9 @@ namespace GameServer
                     case "--data": settings.DataFile = value; break;
                     case "--chips": settings.StartChips = long.Parse(value); break;
                     case "--turn-seconds": settings.TurnSeconds = int.Parse(value); break;
+                    case "--declare-seconds": settings.DeclareSeconds = int.Parse(value); break;
+                    case "--countdown-seconds": settings.CountdownSeconds = int.Parse(value); break;
+                    case "--result-seconds": settings.ResultSeconds = int.Parse(value); break;
                     case "--chest-minutes": settings.ChestMinutes = int.Parse(value); break;
                     case "--off": settings.SetGame(value, false); break;
                     default: throw new ArgumentException("unknown option " + args[i]);

@@ -22,6 +22,7 @@ namespace GameServer
         public readonly List<Table> Tables = new List<Table>();
         public bool ShuttingDown;
 
+        readonly List<TcpListener> listeners = new List<TcpListener>();
         int sessionCount;
         long tableCount;
 
@@ -42,21 +43,9 @@ namespace GameServer
             Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + line);
         }
 
-        /// <summary>Listens on each loopback address the configured host name stands for.</summary>
         public void Start()
         {
-            var addresses = Dns.GetHostAddresses(Settings.Host).Where(IPAddress.IsLoopback).Distinct().ToList();
-            if (addresses.Count == 0)
-            {
-                addresses.Add(IPAddress.Loopback);
-            }
-            foreach (var address in addresses)
-            {
-                var listener = new TcpListener(address, Settings.Port);
-                listener.Start();
-                Log("listening on " + address + " port " + Settings.Port + " (" + Settings.Host + ")");
-                new Thread(() => Accept(listener)) { IsBackground = true }.Start();
-            }
+            Listen();
             Every(Settings.PingSeconds * 1000, () =>
             {
                 foreach (var session in Sessions.ToList())
@@ -67,11 +56,47 @@ namespace GameServer
             Every(60000, ChangeSomeoneOnline);
         }
 
+        /// <summary>Listens on each loopback address the configured host name stands for.</summary>
+        void Listen()
+        {
+            var addresses = Dns.GetHostAddresses(Settings.Host).Where(IPAddress.IsLoopback).Distinct().ToList();
+            if (addresses.Count == 0)
+            {
+                addresses.Add(IPAddress.Loopback);
+            }
+            foreach (var address in addresses)
+            {
+                var listener = new TcpListener(address, Settings.Port);
+                listener.Start();
+                listeners.Add(listener);
+                Log("listening on " + address + " port " + Settings.Port + " (" + Settings.Host + ")");
+                new Thread(() => Accept(listener)) { IsBackground = true }.Start();
+            }
+        }
+
+        /// <summary>As a stopped server: stops listening and drops every connection; listens again after the seconds.</summary>
+        public void Down(int seconds)
+        {
+            listeners.ForEach(l => l.Stop());
+            listeners.Clear();
+            Sessions.Where(s => !s.Closed).ToList().ForEach(s => s.Drop());
+            Log("down for " + seconds + " s");
+            Later(seconds * 1000, Listen);
+        }
+
         void Accept(TcpListener listener)
         {
             while (true)
             {
-                TcpClient client = listener.AcceptTcpClient();
+                TcpClient client;
+                try
+                {
+                    client = listener.AcceptTcpClient();
+                }
+                catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+                {
+                    return; // stopped by Down
+                }
                 Session session;
                 lock (Gate)
                 {

@@ -67,6 +67,11 @@ namespace GameServer
                     .Select(s => new ClientVersionHolder { clientSource = s, minVersion = Settings.MinVersion, latestVersion = Settings.LatestVersion })
                     .ToArray()
             });
+            // The client forgets the shutdown state on connecting and shows it when the lobby opens after login.
+            if (server.ShuttingDown)
+            {
+                Send(new SM_SET_SHUTDOWN_STATE());
+            }
         }
 
         public void ReadLoop()
@@ -341,10 +346,6 @@ namespace GameServer
             {
                 SendDailyReward(dailyReward);
             }
-            if (server.ShuttingDown)
-            {
-                Send(new SM_SET_SHUTDOWN_STATE());
-            }
             Table table = server.TableOf(Player);
             if (table != null)
             {
@@ -441,13 +442,14 @@ namespace GameServer
 
         // ---------------------------------------------------------------- shop
 
-        static readonly (string id, int chips, float bonus, float price, bool bestSeller)[] Products =
+        // The client scales both the chips and the price by the bonus modifier, so the packs keep it at 1.
+        static readonly (string id, string name, int chips, float bonus, float price, bool bestSeller)[] Products =
         {
-            ("rummy.chips.10k", 10000, 1f, 0.99f, false),
-            ("rummy.chips.60k", 50000, 1.2f, 3.99f, true),
-            ("rummy.chips.150k", 120000, 1.25f, 7.99f, false),
-            ("rummy.chips.400k", 300000, 1.35f, 14.99f, false),
-            ("rummy.chips.1500k", 1000000, 1.5f, 39.99f, false)
+            ("rummy.chips.10k", "Starter Pack", 10000, 1f, 0.99f, false),
+            ("rummy.chips.60k", "Value Pack", 60000, 1f, 4.99f, true),
+            ("rummy.chips.150k", "Big Pack", 150000, 1f, 9.99f, false),
+            ("rummy.chips.400k", "Mega Pack", 400000, 1f, 19.99f, false),
+            ("rummy.chips.1500k", "Royal Pack", 1500000, 1f, 49.99f, false)
         };
 
         void SendPurchasesConfiguration()
@@ -457,7 +459,7 @@ namespace GameServer
                 purchaseConfiguration = Products.Select((p, i) => new PurchaseConfigPacketData
                 {
                     productId = p.id, baseCnt = p.chips, defaultBonusMod = p.bonus, usdPrice = p.price,
-                    productType = ProductType.CHIPS, name = p.chips / 1000 + "K chips", bestSeller = p.bestSeller,
+                    productType = ProductType.CHIPS, name = p.name, bestSeller = p.bestSeller,
                     imageId = (byte)i, active = true, displayIndex = (byte)i, vipBadge = false
                 }).ToArray()
             });
@@ -622,6 +624,22 @@ namespace GameServer
             });
         }
 
+        /// <summary>
+        /// The client loads a popup's image from the address given (its public URL prefix is empty): a
+        /// picture file beside the server's data, the way a content server would hold it.
+        /// </summary>
+        string PopupImage(long id)
+        {
+            string file = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(Settings.DataFile)), "popup_" + id + ".png"));
+            if (!File.Exists(file))
+            {
+                // A 1x1 picture in the popup's button colour.
+                File.WriteAllBytes(file, Convert.FromBase64String(
+                    "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGPQqzUCAAG6AN7Eir+IAAAAAElFTkSuQmCC"));
+            }
+            return new Uri(file).AbsoluteUri;
+        }
+
         public void ShowPopup(long id, int delayHours, string text, string url)
         {
             var link = url == null
@@ -633,7 +651,7 @@ namespace GameServer
                 {
                     new GenericPopupInfo
                     {
-                        id = id, delayInHours = delayHours, image = "popup_" + id,
+                        id = id, delayInHours = delayHours, image = PopupImage(id),
                         buttons = new[] { new GenericPopupButton { width = 200, height = 60, offsetX = 0, offsetY = -120, text = text, textColor = 0xFFFFFF, backgroundColor = 0x2E7D32, link = link } }
                     }
                 }

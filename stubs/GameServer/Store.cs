@@ -185,7 +185,9 @@ namespace GameServer
 
         public void Save()
         {
-            File.WriteAllText(path, JsonSerializer.Serialize(Players, Json));
+            // Written aside and moved over, so a server stopped while saving keeps the last whole file.
+            File.WriteAllText(path + ".new", JsonSerializer.Serialize(Players, Json));
+            File.Move(path + ".new", path, true);
         }
 
         public PlayerRecord ById(long id)

@@ -29,6 +29,8 @@ namespace GameServer
         public bool Out;
         public int Points;
         public int PoolScore;
+        /// <summary>When this seat's last turn ended or ends (server ms).</summary>
+        public long TurnEnd;
 
         public Seat(byte index, PlayerRecord player)
         {
@@ -61,6 +63,8 @@ namespace GameServer
         TableState state = TableState.WAITING_FOR_PLAYERS;
         long startAt;
         bool closed;
+        /// <summary>Set by the `finish` command: the next computer seat to move finishes.</summary>
+        public bool ComputerFinishes;
         /// <summary>Moves on with every turn and phase, so a step scheduled for an older one lapses.</summary>
         int epoch;
 
@@ -158,13 +162,16 @@ namespace GameServer
         public static void Match(Server server, Session session, GameType type)
         {
             PlayerRecord player = session.Player;
+            // The client has opened the table view on asking: a refusal also tells where the player is.
             if (!Enabled(server.Settings, type))
             {
                 session.Send(new SM_JOIN_GAME_FAILED { reason = JoinGameFailReason.DISABLED_GAME_TYPE });
+                session.Send(new SM_GAME_STATE { gameState = Wire.Ordinal(EnumGameState.LOBBY) });
             }
             else if (server.TableOf(player) != null)
             {
                 session.Send(new SM_JOIN_GAME_FAILED { reason = JoinGameFailReason.ALREADY_IN_ROOM });
+                server.TableOf(player).Resume(player);
             }
             else if (player.Chips < MinChips(server.Settings, type))
             {
@@ -350,6 +357,14 @@ namespace GameServer
 
         void StartTurn(Seat seat)
         {
+            // The client drops the connection when its previous turn's end + 3 s passes while the
+            // turn is its own again (ServicePlayerTurn): a player's next turn waits until then.
+            long wait = seat.TurnEnd + 3500 - Server.NowMs;
+            if (!seat.Player.Computer && wait > 0)
+            {
+                After((int)wait, () => StartTurn(seat.Active ? seat : NextActive(seat.Index)));
+                return;
+            }
             epoch++;
             if (current != null && current != seat && current.State == RummyGamerState.ACTIVE_TURN)
             {
@@ -358,7 +373,7 @@ namespace GameServer
             current = seat;
             drawn = false;
             seat.State = RummyGamerState.ACTIVE_TURN;
-            turnEnd = Server.NowMs + TurnMs;
+            turnEnd = seat.TurnEnd = Server.NowMs + TurnMs;
             Broadcast(new SM_TURN_START { gameId = gameId, currentPlayerSeat = seat.Index, canPickFromOpenDeck = CanPickOpen, endTurnServerTime = turnEnd });
             if (seat.Player.Computer)
             {
@@ -391,7 +406,7 @@ namespace GameServer
         {
             var cards = seat.Cards.ToList();
             int deadwood = Rules.Deadwood(cards, wild);
-            if (!seat.Drew && deadwood > 60 && server.Random.Next(4) == 0)
+            if (!seat.Drew && deadwood > 60 && !ComputerFinishes && server.Random.Next(4) == 0)
             {
                 Drop(seat, false);
                 return;
@@ -409,8 +424,9 @@ namespace GameServer
             {
                 int left;
                 Card discard = Rules.BestDiscard(seat.Cards.ToList(), wild, out left);
-                if (left == 0)
+                if (left == 0 || ComputerFinishes)
                 {
+                    ComputerFinishes = false;
                     FirstDeclare(seat, discard);
                 }
                 else
@@ -841,7 +857,11 @@ namespace GameServer
         /// <summary>A member of the population starts hosting and invites its online human friends.</summary>
         public static void Host(Server server, PlayerRecord member)
         {
-            member.Online = true;
+            if (!member.Online)
+            {
+                member.Online = true;
+                server.TellFriends(member);
+            }
             member.Hosting = true;
             foreach (var friendId in member.Friends)
             {
@@ -871,8 +891,8 @@ namespace GameServer
                 status = TableInvitationStatus.NOT_A_FRIEND;
             else if (!friend.Online)
                 status = TableInvitationStatus.INVALID_IS_OFFLINE;
-            else if (mine != null)
-                status = mine == table ? TableInvitationStatus.SAME_TABLE : TableInvitationStatus.CANNOT_JOIN_TABLE;
+            else if (mine != null && mine == table)
+                status = TableInvitationStatus.SAME_TABLE;
             else if (table == null ? !(friend.Computer && friend.Hosting && request.tableId == HostedTableId(friend)) : table.SeatOf(friend) == null)
                 status = TableInvitationStatus.INVALID_INVITATION;
             else if (table != null && table.FreeSeat() == null)
@@ -884,6 +904,11 @@ namespace GameServer
             session.Send(new SM_TABLE_INVITATION_RESPONSE_RESULT { status = status });
             if (status == TableInvitationStatus.SUCCESS)
             {
+                // Accepted at another table: the player leaves it for the friend's.
+                if (mine != null)
+                {
+                    mine.Leave(mine.SeatOf(me));
+                }
                 if (table == null)
                 {
                     table = Create(server, GameType.POINT, request.tableId);

@@ -1,5 +1,5 @@
 // Stand-in for Prime31's GoogleIAB (Google Play billing). It answers unpaid: billing reports supported,
-// every purchase ends cancelled through GoogleIABManager.purchaseFailedEvent. Only a test's own call to
+// every purchase fails (no store can take payment here: "Billing Unavailable") through GoogleIABManager.purchaseFailedEvent. Only a test's own call to
 // TestMakeNextPurchaseSucceed makes the next purchase succeed. Owned items are kept in IAP.androidPurchasedItems.
 using System;
 using System.Collections.Generic;
@@ -9,13 +9,13 @@ namespace Prime31
 {
 	public static class GoogleIAB
 	{
-		public const int UserCancelledResponse = -1005;
-		public const string UserCancelledError = "User canceled. (response: -1005:User cancelled)";
+		public const int BillingUnavailableResponse = 3;
+		public const string BillingUnavailableError = "Unable to buy item (response: 3:Billing Unavailable)";
 
 		private static bool nextPurchaseSucceeds;
 		private static int lastOrder;
 
-		/// <summary>For tests only: the next purchase is granted instead of cancelled.</summary>
+		/// <summary>For tests only: the next purchase is granted instead of failing.</summary>
 		public static void TestMakeNextPurchaseSucceed()
 		{
 			nextPurchaseSucceeds = true;
@@ -74,8 +74,8 @@ namespace Prime31
 			{
 				if (!succeeds)
 				{
-					GoogleIABManager.RaisePurchaseFailed(UserCancelledError, UserCancelledResponse);
-					answered(false, UserCancelledError);
+					GoogleIABManager.RaisePurchaseFailed(BillingUnavailableError, BillingUnavailableResponse);
+					answered(false, BillingUnavailableError);
 					return;
 				}
 

@@ -35,6 +35,8 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
         public static string loadedLevelName { get { return levelName; } }
+        // The package name comes from the player settings, which are not part of the project: a placeholder.
+        public static string bundleIdentifier { get { return "com.example.rummy"; } }
 
         // The device is on its local network: the game server is reached on this machine.
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }

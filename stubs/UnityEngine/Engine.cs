@@ -37,6 +37,9 @@ namespace UnityEngine.Headless
         /// <summary>Builds the objects of the named scene; called for Application.LoadLevelAdditiveAsync.</summary>
         public static Action<string> SceneLoader { get; set; }
 
+        /// <summary>Builds the prefab at a Resources path, or gives null for a blank placeholder; called for Resources.Load of a GameObject.</summary>
+        public static Func<string, GameObject> PrefabLoader { get; set; }
+
         /// <summary>Set once the game has called Application.Quit().</summary>
         public static bool QuitRequested { get; private set; }
 

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Resources: loads from the Resources folder beside the program
 // (Engine.ResourcesRoot). A text file <path>.* is a TextAsset; a ScriptableObject type is read from
-// <path>.json; textures, sounds, sprites and prefabs are blank placeholders named after the path
-// (a prefab is an inactive template outside the scene). A missing text or JSON asset is null.
+// <path>.json; textures, sounds and sprites are blank placeholders named after the path, and so are
+// prefabs (an inactive template outside the scene) unless the host builds them (Engine.PrefabLoader).
+// A missing text or JSON asset is null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,8 +47,8 @@ namespace UnityEngine
             }
             if (type == typeof(GameObject))
             {
-                GameObject template = new GameObject(Path.GetFileName(path), false);
-                return template;
+                GameObject template = Engine.PrefabLoader == null ? null : Engine.PrefabLoader(path);
+                return template ?? new GameObject(Path.GetFileName(path), false);
             }
             if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(8, 8);
             if (type == typeof(AudioClip) || type == typeof(Sprite)) return (Object)Activator.CreateInstance(type);

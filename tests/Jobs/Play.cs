@@ -21,7 +21,8 @@ namespace Rummy.Tests.Jobs
     {
         private static readonly int Port = ((BranoVex.Config.BranoVexConfig)UnityEngine.Resources.Load("Config/BranoVexConfig",
             typeof(BranoVex.Config.BranoVexConfig))).NetworkConfig.GetServerInfo().Port;
-        private readonly Process server;
+        private readonly string[] serverArgs;
+        private Process server;
         private readonly StringBuilder serverLog = new StringBuilder();
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "rummy-test-" + Guid.NewGuid().ToString("N"));
         public HostGame Game;
@@ -29,6 +30,13 @@ namespace Rummy.Tests.Jobs
         public Play(params string[] serverArgs)
         {
             Directory.CreateDirectory(Folder);
+            this.serverArgs = serverArgs;
+            StartServer();
+            StartGame();
+        }
+
+        private void StartServer()
+        {
             var start = new ProcessStartInfo("dotnet")
             {
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
@@ -46,7 +54,18 @@ namespace Rummy.Tests.Jobs
             server.BeginOutputReadLine();
             server.BeginErrorReadLine();
             WaitForServer();
-            StartGame();
+        }
+
+        /// <summary>
+        /// Stops the server process and starts it again on the same port and player records; the
+        /// game keeps running, and whileDown (e.g. a WaitFor) runs while the server is away.
+        /// </summary>
+        public void Restart(Action whileDown = null)
+        {
+            server.Kill(true);
+            server.WaitForExit();
+            whileDown?.Invoke();
+            StartServer();
         }
 
         /// <summary>Starts the game (again): a restart keeps the PlayerPrefs file, so it is the same device.</summary>

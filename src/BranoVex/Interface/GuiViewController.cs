@@ -243,8 +243,9 @@ namespace BranoVex.Interface
         /// </summary>
         private void BroadcastOnEnabledCallbacks()
         {
-            OnEnabledCallbacks.ForEach(c => c.Callback.Invoke());
+            CallbackContainer[] callbacks = OnEnabledCallbacks.ToArray();
             OnEnabledCallbacks.RemoveAll(c => c.OneTimeOnly);
+            Array.ForEach(callbacks, c => c.Callback.Invoke());
         }
 
         /// <summary>

@@ -31,11 +31,11 @@ namespace BranoVex.Rank
         {
             if(cachedCollection.ContainsKey(groupId) && cachedCollection[groupId].ContainsKey(rankId))
             {
-                // refreshTime and resetTime are compared with DateTime.Now.Ticks, so the packet
-                // must hold them in the same tick units.
+                // refreshTime is compared with DateTime.Now.Ticks; resetTime is in epoch ms, as the
+                // popup's reset timer reads it.
                 bool isAfterNextReset = DateTime.Now.Ticks > cachedCollection[groupId][rankId].refreshTime;
                 // A resetTime of zero means there is no reset time, and only refreshTime applies.
-                bool isAfterResetTime = cachedCollection[groupId][rankId].resetTime != 0 && DateTime.Now.Ticks > cachedCollection[groupId][rankId].resetTime;
+                bool isAfterResetTime = cachedCollection[groupId][rankId].resetTime != 0 && DateTime.Now > BranoVex.Util.DateUtil.GetDateTime(cachedCollection[groupId][rankId].resetTime);
                 
                 if(isAfterNextReset || isAfterResetTime)
                 {

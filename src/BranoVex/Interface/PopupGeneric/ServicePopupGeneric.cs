@@ -57,10 +57,9 @@ namespace BranoVex.Interface.PopupGeneric {
                 // With no stored time the base is DateTime.MinValue, so a pop-up never shown
                 // before is always due.
                 if( scheduledTime.Ticks < DateTime.Now.Ticks ) {
-                    guiService.OpenPopup<ControllerCommonPopupGeneric>();
-                    GetPopupImage( popup.image, ( image )=> {
+                    guiService.OpenPopup<ControllerCommonPopupGeneric>( opened => GetPopupImage( popup.image, ( image )=> {
                         ShowPopupEvent( popup, image );
-                    } );
+                    } ) );
                     // The show time is stored as soon as the pop-up opens, before the image
                     // arrives, so a failed download still restarts the delay.
                     PlayerPrefs.SetString( GetPrefKey(id), DateTime.Now.Ticks.ToString() );

@@ -100,7 +100,7 @@ namespace BranoVex.Interface.Common.Notification {
 
     public void AddNotification(TaskNotification taskNotification) {
       priorityQueue.Add(taskNotification);
-      // Sort is ascending by Priority, and First() is taken as the next banner to show.
+      // Sort puts the highest Priority first, and First() is taken as the next banner to show.
       priorityQueue.Sort(SortByPriority);
 
       // A banner already on screen is replaced only by one of strictly higher priority.
@@ -149,7 +149,7 @@ namespace BranoVex.Interface.Common.Notification {
               currentNotification = null;
               ShowNextNotification();
             }
-            else {
+            else if (currentNotification == newNotification) {
               currentNotification = null;
             }
           }
@@ -199,7 +199,7 @@ namespace BranoVex.Interface.Common.Notification {
     }
 
     private static int SortByPriority(TaskNotification taskA, TaskNotification taskB) {
-      return taskA.Priority.CompareTo(taskB.Priority);
+      return taskB.Priority.CompareTo(taskA.Priority);
     }
 
     private void OnClickNotification(GuiElement el) {
