@@ -163,7 +163,7 @@ namespace GameServer
                 case "tableinvite":
                     foreach (var session in targets)
                     {
-                        PlayerRecord member = Member(args, session.Player, m => session.Player.Friends.Contains(m.Id));
+                        PlayerRecord member = Member(args, session.Player, m => session.Player.Friends.Contains(m.Id) && server.TableOf(m) == null);
                         if (member != null)
                         {
                             Table.Host(server, member);

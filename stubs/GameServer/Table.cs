@@ -893,7 +893,7 @@ namespace GameServer
                 status = TableInvitationStatus.INVALID_IS_OFFLINE;
             else if (mine != null && mine == table)
                 status = TableInvitationStatus.SAME_TABLE;
-            else if (table == null ? !(friend.Computer && friend.Hosting && request.tableId == HostedTableId(friend)) : table.SeatOf(friend) == null)
+            else if (table == null ? !(friend.Computer && friend.Hosting && request.tableId == HostedTableId(friend) && server.TableOf(friend) == null) : table.SeatOf(friend) == null)
                 status = TableInvitationStatus.INVALID_INVITATION;
             else if (table != null && table.FreeSeat() == null)
                 status = TableInvitationStatus.TABLE_IS_FULL;

@@ -185,6 +185,11 @@ namespace Rummy.Tests.Jobs
                 play.Server("shutdown");
                 play.Game.Wait(1);
                 play.Do("click ButtonGuestLogin");
+                // The day's reward popup may come first; the notice waits behind it.
+                if (play.WaitFor("(PopupInterface)").Contains("ViewCommonPopupDailyReward"))
+                {
+                    play.Do("click ElementButtonCancel");
+                }
                 play.WaitFor("The server will restart soon for maintenance.");
             }
         }
