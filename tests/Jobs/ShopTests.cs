@@ -58,6 +58,21 @@ namespace Rummy.Tests.Jobs
         }
 
         [Fact]
+        public void TooFewChipsForAGameOffersThePacks()
+        {
+            using (var play = new Play())
+            {
+                play.Lobby();
+                play.Server("chips 100");
+                play.WaitFor("MappedLabelPlayerChip: \"100\"");
+                play.Do("click ElementButtonPointsRummy");
+                play.WaitFor("LabelTitle: \"Not enough chips\"");
+                play.Do("click ButtonConfirm");
+                play.WaitFor("ElementLabelPackage: \"Royal Pack 15.00 Lakhs\"");
+            }
+        }
+
+        [Fact]
         public void SaleMarksItsPackWithTheRibbonAndMoreChips()
         {
             using (var play = new Play())
