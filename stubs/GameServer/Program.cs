@@ -2,7 +2,8 @@
 // host and port the client's own config names (Resources/Config/BranoVexConfig, read the way the
 // client reads it). Options: --port N, --min-version N, --latest-version N, --data FILE,
 // --chips N (starting chips), --turn-seconds N, --declare-seconds N, --countdown-seconds N,
-// --result-seconds N, --chest-minutes N, --off points|pool101|pool201.
+// --result-seconds N, --chest-minutes N, --off points|pool101|pool201, --no-computer-drops (computer
+// seats never drop, for tests that wait for a turn).
 // It reads typed commands from standard input (`help` lists them) and prints one line a packet.
 using System;
 using BranoVex.Config;
@@ -21,6 +22,7 @@ namespace GameServer
         public long StartChips = 10000;
         public int PointValue = 10;
         public int TurnSeconds = 30;
+        public bool ComputersDrop = true;
         public int DeclareSeconds = 30;
         public int CountdownSeconds = 10;
         public int ResultSeconds = 8;
@@ -49,9 +51,9 @@ namespace GameServer
                 // By default the shipped client is current: neither below the minimum nor the latest.
                 settings.MinVersion = settings.LatestVersion = config.AuthConfig.ClientVersion;
             }
-            for (int i = 0; i + 1 < args.Length; i += 2)
+            for (int i = 0; i < args.Length; i += 2)
             {
-                string value = args[i + 1];
+                string value = i + 1 < args.Length ? args[i + 1] : null;
                 switch (args[i])
                 {
                     case "--port": settings.Port = int.Parse(value); break;
@@ -65,6 +67,7 @@ namespace GameServer
                     case "--result-seconds": settings.ResultSeconds = int.Parse(value); break;
                     case "--chest-minutes": settings.ChestMinutes = int.Parse(value); break;
                     case "--off": settings.SetGame(value, false); break;
+                    case "--no-computer-drops": settings.ComputersDrop = false; i--; break;
                     default: throw new ArgumentException("unknown option " + args[i]);
                 }
             }

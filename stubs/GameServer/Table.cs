@@ -166,7 +166,7 @@ namespace GameServer
             if (!Enabled(server.Settings, type))
             {
                 session.Send(new SM_JOIN_GAME_FAILED { reason = JoinGameFailReason.DISABLED_GAME_TYPE });
-                session.Send(new SM_GAME_STATE { gameState = Wire.Ordinal(EnumGameState.LOBBY) });
+                server.Later(1000, () => session.Send(new SM_GAME_STATE { gameState = Wire.Ordinal(EnumGameState.LOBBY) }));
             }
             else if (server.TableOf(player) != null)
             {
@@ -406,7 +406,7 @@ namespace GameServer
         {
             var cards = seat.Cards.ToList();
             int deadwood = Rules.Deadwood(cards, wild);
-            if (!seat.Drew && deadwood > 60 && !ComputerFinishes && server.Random.Next(4) == 0)
+            if (!seat.Drew && deadwood > 60 && !ComputerFinishes && Settings.ComputersDrop && server.Random.Next(4) == 0)
             {
                 Drop(seat, false);
                 return;

@@ -255,8 +255,9 @@ namespace BranoVex.Interface
         {
             View.SetActive(false);
             OnDisabled();
-            OnDisabledCallbacks.ForEach(c => c.Callback.Invoke());
+            CallbackContainer[] callbacks = OnDisabledCallbacks.ToArray();
             OnDisabledCallbacks.RemoveAll(c => c.OneTimeOnly);
+            Array.ForEach(callbacks, c => c.Callback.Invoke());
         }
 
         /// <summary>
