@@ -1,3 +1,4 @@
+// The host: the short example that plays the Unity engine's part for this headless build (see README).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
