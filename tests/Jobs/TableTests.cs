@@ -406,7 +406,7 @@ namespace Rummy.Tests.Jobs
         // ---- popups at the table
 
         [Fact]
-        public void TheTableInfoDiscardHistoryAndMenuPopupsOpenFromTheTable()
+        public void TheTableInfoDiscardHistoryMenuAndThemePopupsOpenFromTheTable()
         {
             using (var play = Dealt())
             {
@@ -434,6 +434,9 @@ namespace Rummy.Tests.Jobs
                     play.Do("back");
                     WaitUntil(play, s => !s.Contains(entries[i, 1]), "closed " + entries[i, 1], 5);
                 }
+
+                play.Do("click ButtonTheme");
+                play.WaitFor("ViewPopupChangeTheme");
             }
         }
     }

@@ -120,6 +120,8 @@ namespace Rummy.GameTable.Interface {
                 .Register(this.MenuTableInfo);
             this.View.GetElement<IElementButton>(ElementsViewGameTable.ButtonDiscard)
                 .Register(this.MenuDiscardedCards);
+            this.View.GetElement<IElementButton>(ElementsViewGameTable.ButtonTheme)
+                .Register(this.MenuTheme);
             this.View.GetElement<IElementButton>(ElementsViewGameTable.ButtonGameDone)
                 .Register(this.GameDone);
             this.View.GetElement<IElementButton>(ElementsViewGameTable.ButtonGameDrop).Register(this.GameDrop);
