@@ -81,6 +81,9 @@ namespace Host
             { "DragDropListener", typeof(NGUIDraggedItemListener) },
             { "ElementDeckOpenDragListener", typeof(NGUIDraggedItemListener) },
             { "ElementDeckFinishDragListener", typeof(NGUIDraggedItemListener) },
+            { "CancelButton", typeof(NGUIElementButton) },
+            { "BackgroundTintButton", typeof(NGUIElementButton) },
+            { "LabelExpiresTimer", typeof(NGUIElementLabelTimer) },
         };
 
         /// <summary>

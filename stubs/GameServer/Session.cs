@@ -452,8 +452,16 @@ namespace GameServer
             ("rummy.chips.1500k", "Royal Pack", 1500000, 1f, 49.99f, false)
         };
 
+        /// <summary>Players already shown the sale's popup (once a player, while the server runs).</summary>
+        static readonly HashSet<long> SalePopupShown = new HashSet<long>();
+
         void SendPurchasesConfiguration()
         {
+            bool showPopup;
+            lock (SalePopupShown)
+            {
+                showPopup = SalePopupShown.Add(Player.Id);
+            }
             Send(new SM_PURCHASES_CONFIGURATION
             {
                 purchaseConfiguration = Products.Select((p, i) => new PurchaseConfigPacketData
@@ -467,7 +475,7 @@ namespace GameServer
             {
                 sales = new[]
                 {
-                    new SalePacketData { productId = Products[2].id, bonusMod = 1.5f, timeToEndInSeconds = 2 * 3600, showPopup = true, saleType = SaleType.PRODUCT_ID, saleId = 1 }
+                    new SalePacketData { productId = Products[2].id, bonusMod = 1.5f, timeToEndInSeconds = 2 * 3600, showPopup = showPopup, saleType = SaleType.PRODUCT_ID, saleId = 1 }
                 }
             });
         }

@@ -185,6 +185,9 @@ namespace Rummy.Tests.Jobs
                 play.Server("shutdown");
                 play.Game.Wait(1);
                 play.Do("click ButtonGuestLogin");
+                // The sale's popup comes first; it is closed.
+                play.WaitFor("ViewPopupSale");
+                play.Do("click CancelButton");
                 // The day's reward popup may come first; the notice waits behind it.
                 if (play.WaitFor("(PopupInterface)").Contains("ViewCommonPopupDailyReward"))
                 {

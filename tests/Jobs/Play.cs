@@ -111,6 +111,13 @@ namespace Rummy.Tests.Jobs
         {
             WaitFor("ButtonGuestLogin");
             Do("click ButtonGuestLogin");
+            string lobby = WaitFor("MappedLabelName: \"");
+            // The server's sale opens its popup at a game's first login: it is closed here.
+            if (!lobby.Contains("ViewPopupSale"))
+            {
+                return lobby;
+            }
+            Do("click CancelButton");
             return WaitFor("MappedLabelName: \"");
         }
 

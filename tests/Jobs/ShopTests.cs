@@ -88,6 +88,26 @@ namespace Rummy.Tests.Jobs
         }
 
         [Fact]
+        public void SalePopupAtLoginShowsThePackOnSaleAndBuyNowShowsTheStoresRefusal()
+        {
+            using (var play = new Play())
+            {
+                play.WaitFor("ButtonGuestLogin");
+                play.Do("click ButtonGuestLogin");
+                string popup = play.WaitFor("LabelSaleMultiplier: \"x1.5\"");
+                Assert.Contains("LabelPrice: \"$ 9.99\"", popup);
+                Assert.Contains("LabelRegularCurrency: \"150,000\"", popup);
+                Assert.Contains("LabelSaleCurrency: \"225,000\"", popup);
+                Assert.Matches("LabelExpiresTimer: \"1:59:[0-9][0-9]\"", popup);
+                play.Do("click ButtonBuyNow");
+                play.Do("click CancelButton");
+                play.WaitFor("ViewCommonPopupDailyReward");
+                play.Do("click ElementButtonCancel");
+                play.WaitFor("LabelMessage: \"The store could not be reached. Please try again later.\"");
+            }
+        }
+
+        [Fact]
         public void BonusCollectsTheServersChipsAndStartsTheTimer()
         {
             using (var play = new Play())

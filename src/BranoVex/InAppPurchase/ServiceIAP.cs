@@ -118,6 +118,10 @@ namespace BranoVex.InAppPurchase
                 // The first update shows the sale now. The task below fires again when it ends, so
                 // views drop the sale icon.
                 product.BroadcastOnUpdatedEvent();
+                if (saleConfig.showPopup)
+                {
+                    eventDispatcher.BroadcastEvent(new Event.EventSaleStarted() { AppProduct = product });
+                }
 
                 // Add timer to update sale icon
                 taskManager.AddTask(product.BroadcastOnUpdatedEvent, saleConfig.timeToEndInSeconds.ConvertSecondsToMs(), false);

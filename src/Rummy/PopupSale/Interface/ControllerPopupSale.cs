@@ -1,18 +1,21 @@
 namespace Rummy.PopupSale.Interface
 {
     using System;
+    using CmnTools.Suice;
     using Rummy.Interface;
     using BranoVex.Interface;
     using BranoVex.Interface.Common.PopupSale;
     using Rummy.Interface.Views;
+    using BranoVex.Purchase;
 
     /// <summary>
-    /// Sale popup giving the common base its view's tint and cancel button ids; unlike the other
-    /// popups it has no Singleton or Inject attribute.
+    /// Sale popup giving the common base its view's element ids.
     /// </summary>
+    [Singleton]
     public class ControllerPopupSale : ControllerCommonPopupSale
     {
-        public ControllerPopupSale(IGuiService guiService) : base(guiService)
+        [Inject]
+        public ControllerPopupSale(IGuiService guiService, IMobilePurchaseService mobilePurchase) : base(guiService, mobilePurchase)
         {
         }
 
@@ -24,6 +27,36 @@ namespace Rummy.PopupSale.Interface
         protected override Enum EnumCancel()
         {
             return ElementsViewPopupSale.CancelButton;
+        }
+
+        protected override Enum EnumBuyNow()
+        {
+            return ElementsViewPopupSale.ButtonBuyNow;
+        }
+
+        protected override Enum EnumPrice()
+        {
+            return ElementsViewPopupSale.LabelPrice;
+        }
+
+        protected override Enum EnumSaleMultiplier()
+        {
+            return ElementsViewPopupSale.LabelSaleMultiplier;
+        }
+
+        protected override Enum EnumExpiresTimer()
+        {
+            return ElementsViewPopupSale.LabelExpiresTimer;
+        }
+
+        protected override Enum EnumRegularCurrency()
+        {
+            return ElementsViewPopupSale.LabelRegularCurrency;
+        }
+
+        protected override Enum EnumSaleCurrency()
+        {
+            return ElementsViewPopupSale.LabelSaleCurrency;
         }
 
         public override Enum GetViewName()
