@@ -3,7 +3,7 @@
 // client reads it). Options: --port N, --min-version N, --latest-version N, --data FILE,
 // --chips N (starting chips), --turn-seconds N, --declare-seconds N, --countdown-seconds N,
 // --result-seconds N, --chest-minutes N, --off points|pool101|pool201, --no-computer-drops (computer
-// seats never drop, for tests that wait for a turn).
+// seats never drop nor finish unless told with `finish`, for tests that wait for a turn).
 // It reads typed commands from standard input (`help` lists them) and prints one line a packet.
 using System;
 using BranoVex.Config;

@@ -424,7 +424,7 @@ namespace GameServer
             {
                 int left;
                 Card discard = Rules.BestDiscard(seat.Cards.ToList(), wild, out left);
-                if (left == 0 || ComputerFinishes)
+                if ((left == 0 && Settings.ComputersDrop) || ComputerFinishes)
                 {
                     ComputerFinishes = false;
                     FirstDeclare(seat, discard);
