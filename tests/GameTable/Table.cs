@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using BranoVex.CardGame.Model;
 using BranoVex.EventDispatcher;
-using BranoVex.Injector;
-using BranoVex.Network;
 using BranoVex.Network.Packets;
 using BranoVex.State;
 using Calleza.Packets;
-using CmnTools.Suice;
 using GameServer;
 using Rummy.GameState.Event;
 using Rummy.GameState.Model;
@@ -31,19 +27,15 @@ namespace Rummy.Tests.GameTable
     {
         public const long GameId = 77;
         public readonly Play Play = new Play();
-        public readonly Injector Injector;
         public TableData Data;
         public EventGameStarted Started;
         public ICard[] OpenDeck;
         public readonly List<EventDrawnCardFromOpenDeck> OpenDraws = new List<EventDrawnCardFromOpenDeck>();
         public readonly List<EventPlayerTurn> Turns = new List<EventPlayerTurn>();
-        private readonly Wire wire = new Wire();
 
         public Table()
         {
             Play.LoginAsGuest();
-            Injector = (Injector)typeof(UnityInjector).GetProperty("Injector", BindingFlags.Instance | BindingFlags.NonPublic)
-                .GetValue(UnityEngine.Object.FindObjectOfType<Rummy.DependencyInjection.RummyInjector>());
             Get<GlobalEventDispatcher>().AddListener(this);
             long me = Play.Player("Id").GetInt64();
             Send(new SM_GAME_STATE { gameState = Wire.Ordinal(EnumGameState.TABLE) },
@@ -68,22 +60,12 @@ namespace Rummy.Tests.GameTable
 
         public T Get<T>()
         {
-            return Injector.GetInstance<T>();
+            return Play.Get<T>();
         }
 
-        /// <summary>The packets as the server sends them, then frames until the client has run them.</summary>
         public void Send(params Packet[] packets)
         {
-            var service = Get<PacketReceivedService>();
-            foreach (Packet packet in packets)
-            {
-                byte[] frame = wire.Frame(packet);
-                var state = new ReadStateObject();
-                Array.Copy(frame, state.ReadBuffer.array(), frame.Length);
-                state.ReadBuffer.limit(frame.Length);
-                service.HandleReceivedPacket(state);
-            }
-            Play.Game.Wait(0.4f);
+            Play.Send(packets);
         }
 
         /// <summary>A hand dealt to the given seats, with the open card, the joker, and my groups.</summary>

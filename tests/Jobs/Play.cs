@@ -2,9 +2,15 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
+using BranoVex.Injector;
+using BranoVex.Network;
+using BranoVex.Network.Packets;
+using CmnTools.Suice;
+using GameServer;
 using Host;
 using Xunit;
 
@@ -26,6 +32,7 @@ namespace Rummy.Tests.Jobs
         private readonly StringBuilder serverLog = new StringBuilder();
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "rummy-test-" + Guid.NewGuid().ToString("N"));
         public HostGame Game;
+        private readonly Wire wire = new Wire();
 
         public Play(params string[] serverArgs)
         {
@@ -78,6 +85,29 @@ namespace Rummy.Tests.Jobs
         public string Do(string command)
         {
             return Game.Command(command);
+        }
+
+        /// <summary>An object of the running game, as its injector holds it.</summary>
+        public static T Get<T>()
+        {
+            var injector = (Injector)typeof(UnityInjector).GetProperty("Injector", BindingFlags.Instance | BindingFlags.NonPublic)
+                .GetValue(UnityEngine.Object.FindObjectOfType<Rummy.DependencyInjection.RummyInjector>());
+            return injector.GetInstance<T>();
+        }
+
+        /// <summary>The packets as the server sends them, into the client's own reading path, then frames until the client has run them.</summary>
+        public void Send(params Packet[] packets)
+        {
+            var service = Get<PacketReceivedService>();
+            foreach (Packet packet in packets)
+            {
+                byte[] frame = wire.Frame(packet);
+                var state = new ReadStateObject();
+                Array.Copy(frame, state.ReadBuffer.array(), frame.Length);
+                state.ReadBuffer.limit(frame.Length);
+                service.HandleReceivedPacket(state);
+            }
+            Game.Wait(0.4f);
         }
 
         /// <summary>A typed command on the server stand-in's standard input.</summary>

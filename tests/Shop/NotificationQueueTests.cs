@@ -46,7 +46,7 @@ namespace Rummy.Tests.Shop
             using (var play = new Play())
             {
                 play.Lobby();
-                var notification = Shop.Get<ControllerNotification>();
+                var notification = Play.Get<ControllerNotification>();
                 notification.AddNotification(Banner("normal", EnumNotificationPriority.NORMAL));
                 notification.AddNotification(Banner("optional", EnumNotificationPriority.OPTIONAL));
                 notification.AddNotification(Banner("urgent", EnumNotificationPriority.URGENT));
@@ -60,7 +60,7 @@ namespace Rummy.Tests.Shop
             using (var play = new Play())
             {
                 play.Lobby();
-                var notification = Shop.Get<ControllerNotification>();
+                var notification = Play.Get<ControllerNotification>();
                 notification.AddNotification(Banner("urgent", EnumNotificationPriority.URGENT));
                 notification.AddNotification(Banner("optional", EnumNotificationPriority.OPTIONAL));
                 notification.AddNotification(Banner("normal", EnumNotificationPriority.NORMAL));

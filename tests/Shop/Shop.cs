@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
-using BranoVex.Injector;
-using CmnTools.Suice;
 using Rummy.Tests.Jobs;
 
 namespace Rummy.Tests.Shop
@@ -19,14 +16,6 @@ namespace Rummy.Tests.Shop
             play.WaitFor("ViewCommonPopupDailyReward");
             play.Do("click ElementButtonCancel");
             return play.WaitFor("ElementButtonGetIAP");
-        }
-
-        /// <summary>An object of the running game, as its injector holds it.</summary>
-        public static T Get<T>()
-        {
-            var injector = (Injector)typeof(UnityInjector).GetProperty("Injector", BindingFlags.Instance | BindingFlags.NonPublic)
-                .GetValue(UnityEngine.Object.FindObjectOfType<Rummy.DependencyInjection.RummyInjector>());
-            return injector.GetInstance<T>();
         }
 
         /// <summary>What the game printed (the URLs it opened) while the action ran.</summary>

@@ -1,14 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json;
 using System.Text.RegularExpressions;
-using BranoVex.Injector;
-using BranoVex.Network;
 using BranoVex.Network.Packets;
-using CmnTools.Suice;
-using GameServer;
 using Rummy.Tests.Jobs;
 
 namespace Rummy.Tests.Social
@@ -21,21 +16,17 @@ namespace Rummy.Tests.Social
     public sealed class SocialPlay : IDisposable
     {
         public readonly Play Play = new Play();
-        public readonly Injector Injector;
-        private readonly Wire wire = new Wire();
 
         public SocialPlay()
         {
             Play.LoginAsGuest();
             Play.WaitFor("ViewCommonPopupDailyReward");
             Play.Do("click ElementButtonCancel");
-            Injector = (Injector)typeof(UnityInjector).GetProperty("Injector", BindingFlags.Instance | BindingFlags.NonPublic)
-                .GetValue(UnityEngine.Object.FindObjectOfType<Rummy.DependencyInjection.RummyInjector>());
         }
 
         public T Get<T>()
         {
-            return Injector.GetInstance<T>();
+            return Play.Get<T>();
         }
 
         /// <summary>Joins a Points table and waits until its info popup has gone.</summary>
@@ -102,19 +93,9 @@ namespace Rummy.Tests.Social
             return Play.Player("Friends").EnumerateArray().Select(f => f.GetInt64()).ToArray();
         }
 
-        /// <summary>The packets as the server sends them, then frames until the client has run them.</summary>
         public void Send(params Packet[] packets)
         {
-            var service = Get<PacketReceivedService>();
-            foreach (Packet packet in packets)
-            {
-                byte[] frame = wire.Frame(packet);
-                var state = new ReadStateObject();
-                Array.Copy(frame, state.ReadBuffer.array(), frame.Length);
-                state.ReadBuffer.limit(frame.Length);
-                service.HandleReceivedPacket(state);
-            }
-            Play.Game.Wait(0.4f);
+            Play.Send(packets);
         }
 
         public void Dispose()
