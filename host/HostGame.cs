@@ -212,18 +212,25 @@ namespace Host
         }
 
         /// <summary>
-        /// A prefab the game loads from Resources and instantiates as a view: built from its Elements
-        /// enum under a hidden holder, so that only its copies wake.
+        /// A prefab the game loads from Resources and instantiates: a view built from its Elements
+        /// enum, or the rating plug-in's object carrying UniRate, under a hidden holder, so that only
+        /// its copies wake.
         /// </summary>
         private static GameObject LoadPrefab(string path)
         {
             Type elements = ViewBuilder.FindEnum(path == "GenericButton" ? "ElementsPrefabButton" : null);
-            if (elements == null)
+            if (elements == null && path != "UniRate/UniRatePrefab")
             {
                 return null;
             }
             GameObject holder = new GameObject("Prefab " + path);
             holder.SetActive(false);
+            if (elements == null)
+            {
+                GameObject rating = ViewBuilder.NewChild("UniRatePrefab", holder.transform);
+                rating.AddComponent<UniRate>();
+                return rating;
+            }
             return ViewBuilder.BuildView(path, elements, holder.transform);
         }
 

@@ -19,7 +19,7 @@ namespace GameServer
   down SECONDS                         the server stops listening and drops everyone, back after SECONDS
   restart SECONDS                      SERVER_RESTART to everyone, then down for SECONDS
   versions MIN LATEST                  the version gate in SM_INIT from now on (drop to make clients reconnect)
-  shutdown                             SM_SET_SHUTDOWN_STATE now to every connection and to every later one
+  shutdown                             SM_SET_SHUTDOWN_STATE now to every connection and at every later login
   notify TEXT                          SM_NOTIFICATION banner
   popup ID HOURS URL|- TEXT            SM_DISPLAY_POPUPS: one popup with one button (OPEN_URL when a URL is given)
   chips N                              set the player's chips (SM_CHIPS_UPDATED)

@@ -67,11 +67,6 @@ namespace GameServer
                     .Select(s => new ClientVersionHolder { clientSource = s, minVersion = Settings.MinVersion, latestVersion = Settings.LatestVersion })
                     .ToArray()
             });
-            // The client forgets the shutdown state on connecting and shows it when the lobby opens after login.
-            if (server.ShuttingDown)
-            {
-                Send(new SM_SET_SHUTDOWN_STATE());
-            }
         }
 
         public void ReadLoop()
@@ -322,6 +317,11 @@ namespace GameServer
             long dailyReward = DailyReward();
 
             Send(new SM_AUTH_RESPONSE { authResponse = AuthResponse.SUCCESS });
+            // The client forgets the shutdown state on connecting and shows it when the lobby opens after login.
+            if (server.ShuttingDown)
+            {
+                Send(new SM_SET_SHUTDOWN_STATE());
+            }
             SendPlayerInfo();
             Send(new SM_CONFIG
             {

@@ -25,6 +25,8 @@ namespace GameServer
         public bool InHand;
         public bool Drew;
         public bool Left;
+        /// <summary>Its turn ran out in this hand: the seat is removed when the hand ends.</summary>
+        public bool TimedOut;
         /// <summary>Eliminated from the running pool.</summary>
         public bool Out;
         public int Points;
@@ -618,6 +620,7 @@ namespace GameServer
             bool pool201 = Type == GameType.POOL_201;
             seat.Points = seat.Drew ? (pool201 ? 50 : 40) : (pool201 ? 25 : 20);
             seat.State = RummyGamerState.DROPPED;
+            seat.TimedOut = timedOut;
             Server.Log("table " + Id + ": " + seat.Player.Name + (timedOut ? " timed out" : " drops"));
             Broadcast(timedOut ? (Packet)new SM_TIMED_OUT { gameId = gameId, seatId = seat.Index } : new SM_PLAYER_DROPPED { seatId = seat.Index, gameId = gameId });
             if (seat == current)
@@ -740,12 +743,19 @@ namespace GameServer
             }
         }
 
-        /// <summary>Players who went away are let go; with no human left the table closes.</summary>
+        /// <summary>Players who went away or timed out are let go; with no human left the table closes.</summary>
         void NextGame()
         {
             foreach (var seat in Seated.Where(s => !s.Player.Computer && server.SessionOf(s.Player) == null).ToList())
             {
                 RemoveSeat(seat);
+            }
+            foreach (var seat in Seated.Where(s => s.TimedOut).ToList())
+            {
+                RemoveSeat(seat);
+                Session session = server.SessionOf(seat.Player);
+                session.Send(new SM_REMOVED_FROM_TABLE_TIMEDOUT { tableId = Id });
+                session.Send(new SM_GAME_STATE { gameState = Wire.Ordinal(EnumGameState.LOBBY) });
             }
             if (!Seated.Any(s => !s.Player.Computer))
             {

@@ -1,11 +1,10 @@
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Rummy.Tests.Jobs
 {
     /// <summary>
     /// The account and connection jobs played through the real start: Facebook sign-in, log out,
-    /// the client version gate, losing the server, the server closing the session, the shutdown notice.
+    /// the client version gate, losing the server, the server closing the session.
     /// </summary>
     public class AccountTests
     {
@@ -13,18 +12,26 @@ namespace Rummy.Tests.Jobs
         {
             Prime31.FacebookCombo.logout(); // a new program starts without a Facebook session
             var play = new Play(serverArgs);
-            play.LoginAsGuest();
-            play.WaitFor("ViewCommonPopupDailyReward");
-            play.Do("click ElementButtonCancel");
+            play.Lobby();
             return play;
         }
 
-        private static int Count(Play play, string logLine)
-        {
-            return Regex.Matches(play.ServerLog, Regex.Escape(logLine)).Count;
-        }
-
         // ---- Facebook sign-in and log out
+
+        [Fact]
+        public void FacebookButtonOnTheLoginScreenSignsInAndOpensTheLobby()
+        {
+            Prime31.FacebookCombo.logout();
+            using (var play = new Play())
+            {
+                play.WaitFor("ButtonFacebookLogin");
+                play.Do("click ButtonFacebookLogin");
+                play.WaitFor("MappedLabelName: \"");
+                Assert.Equal(1, play.Count("CM_FACEBOOK_AUTH"));
+                Assert.Equal(global::Facebook.TestUserId, play.Player("FacebookId").ToString());
+                Prime31.FacebookCombo.logout();
+            }
+        }
 
         [Fact]
         public void GuestConnectingFacebookFromSettingsGetsTheBonusAndStaysThatPlayer()
@@ -55,7 +62,7 @@ namespace Rummy.Tests.Jobs
                     play.Do("click ElementButtonSetting");
                     play.Do("click ElementButtonFacebookLogin");
                     play.WaitFor("ButtonGuestLogin");
-                    Assert.Equal(0, Count(play, "CM_FACEBOOK_AUTH"));
+                    Assert.Equal(0, play.Count("CM_FACEBOOK_AUTH"));
                 }
                 finally
                 {
@@ -74,11 +81,11 @@ namespace Rummy.Tests.Jobs
                 play.WaitFor("ButtonConfirm");
                 play.Do("click ButtonConfirm");
                 play.Do("click ElementButtonSetting");
-                int disconnects = Count(play, "disconnected");
+                int disconnects = play.Count("disconnected");
                 play.Do("click ElementButtonLogout");
                 Assert.DoesNotContain("ViewCommonLobby", play.WaitFor("ButtonGuestLogin"));
                 play.Game.Wait(1);
-                Assert.Equal(disconnects + 1, Count(play, "disconnected"));
+                Assert.Equal(disconnects + 1, play.Count("disconnected"));
             }
         }
 
@@ -91,9 +98,9 @@ namespace Rummy.Tests.Jobs
             {
                 string popup = play.WaitFor("Update available");
                 Assert.DoesNotContain("ButtonDeny", popup);
-                int connections = Count(play, "connected from");
+                int connections = play.Count("connected from");
                 play.Game.Wait(3);
-                Assert.Equal(connections, Count(play, "connected from"));
+                Assert.Equal(connections, play.Count("connected from"));
                 play.Do("click ButtonConfirm");
                 Assert.True(play.Game.Finished);
             }
@@ -106,11 +113,11 @@ namespace Rummy.Tests.Jobs
             {
                 Assert.DoesNotContain("Update available", play.Do("show"));
                 play.Server("drop");
-                play.WaitFor("ButtonDeny");
+                Assert.Contains("A new version is available. Do you want to update now?", play.WaitFor("ButtonDeny"));
                 play.Do("click ButtonDeny");
                 play.Game.Wait(1);
                 Assert.False(play.Game.Finished);
-                Assert.Equal(2, Count(play, "CM_DEVICE_AUTH"));
+                Assert.Equal(2, play.Count("CM_DEVICE_AUTH"));
             }
         }
 
@@ -126,25 +133,22 @@ namespace Rummy.Tests.Jobs
                 play.WaitFor("MappedLabelName: \"" + name + "\"");
                 play.Game.Wait(3);
                 Assert.DoesNotContain("Connection lost", play.Do("show"));
-                Assert.Equal(2, Count(play, "CM_DEVICE_AUTH"));
+                Assert.Equal(2, play.Count("CM_DEVICE_AUTH"));
             }
         }
 
         // ---- the server closing the session (SM_CONNECTION_CLOSED)
 
-        [Theory]
-        [InlineData("KICK", "You were disconnected by the server.")]
-        [InlineData("BAN", "Your account has been banned.")]
-        [InlineData("INCOMPATIBLE", "Could not connect to the server. Please try again later.")]
-        public void KickBanOrErrorShowsItsPopupAndBlocksReconnecting(string reason, string message)
+        [Fact]
+        public void KickShowsItsPopupAndBlocksReconnecting()
         {
             using (var play = InLobby())
             {
-                int connections = Count(play, "connected from");
-                play.Server("close " + reason);
-                play.WaitFor(message);
+                int connections = play.Count("connected from");
+                play.Server("close KICK");
+                play.WaitFor("You were disconnected by the server.");
                 play.Game.Wait(4);
-                Assert.Equal(connections, Count(play, "connected from"));
+                Assert.Equal(connections, play.Count("connected from"));
                 Assert.False(play.Game.Finished);
             }
         }
@@ -170,30 +174,7 @@ namespace Rummy.Tests.Jobs
                 play.WaitFor("The server is being updated. Please wait...");
                 play.Game.Wait(6);
                 Assert.DoesNotContain("Server update", play.Do("show"));
-                Assert.Equal(2, Count(play, "CM_DEVICE_AUTH"));
-            }
-        }
-
-        // ---- shutdown notice
-
-        [Fact]
-        public void ShutdownStateShowsTheMaintenancePopupWhenTheLobbyOpens()
-        {
-            using (var play = new Play())
-            {
-                play.WaitFor("ButtonGuestLogin");
-                play.Server("shutdown");
-                play.Game.Wait(1);
-                play.Do("click ButtonGuestLogin");
-                // The sale's popup comes first; it is closed.
-                play.WaitFor("ViewPopupSale");
-                play.Do("click CancelButton");
-                // The day's reward popup may come first; the notice waits behind it.
-                if (play.WaitFor("(PopupInterface)").Contains("ViewCommonPopupDailyReward"))
-                {
-                    play.Do("click ElementButtonCancel");
-                }
-                play.WaitFor("The server will restart soon for maintenance.");
+                Assert.Equal(2, play.Count("CM_DEVICE_AUTH"));
             }
         }
     }

@@ -1,10 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using System.Threading;
 using BranoVex.Injector;
 using BranoVex.Network;
@@ -55,12 +55,13 @@ namespace Rummy.Tests.Jobs
             {
                 start.ArgumentList.Add(arg);
             }
+            int logged = ServerLog.Length;
             server = Process.Start(start);
             server.OutputDataReceived += (s, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
             server.ErrorDataReceived += (s, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
             server.BeginOutputReadLine();
             server.BeginErrorReadLine();
-            WaitForServer();
+            WaitUntilListening(logged);
         }
 
         /// <summary>
@@ -136,6 +137,15 @@ namespace Rummy.Tests.Jobs
             return screen;
         }
 
+        /// <summary>Logs in as guest, closes the daily reward popup of the day's first login, and returns the lobby.</summary>
+        public string Lobby()
+        {
+            LoginAsGuest();
+            WaitFor("ViewCommonPopupDailyReward");
+            Do("click ViewCommonPopupDailyReward/ElementButtonCancel");
+            return WaitFor("ElementButtonGetIAP");
+        }
+
         /// <summary>Logs in as guest from the login screen and waits for the lobby.</summary>
         public string LoginAsGuest()
         {
@@ -165,21 +175,35 @@ namespace Rummy.Tests.Jobs
             throw new InvalidOperationException("no player for this device");
         }
 
-        private void WaitForServer()
+        /// <summary>How many times the server logged the text.</summary>
+        public int Count(string logLine)
+        {
+            return Regex.Matches(ServerLog, Regex.Escape(logLine)).Count;
+        }
+
+        /// <summary>Runs the game until the server has logged the text.</summary>
+        public void WaitForServer(string text)
         {
             var clock = Stopwatch.StartNew();
-            while (true)
+            while (!ServerLog.Contains(text))
             {
-                try
-                {
-                    using (new TcpClient("localhost", Port)) return;
-                }
-                catch (SocketException)
-                {
-                    Assert.False(server.HasExited, "the server stopped:\n" + ServerLog);
-                    Assert.True(clock.Elapsed.TotalSeconds < 30, "the server does not answer:\n" + ServerLog);
-                    Thread.Sleep(100);
-                }
+                Assert.True(clock.Elapsed.TotalSeconds < 15, "the server did not log \"" + text + "\":\n" + ServerLog);
+                Game.Wait(0.2f);
+            }
+        }
+
+        /// <summary>
+        /// Waits for this test's own server to say that it listens (in what it logged after the
+        /// given length); it fails at once when that server has ended, e.g. when another one holds the port.
+        /// </summary>
+        private void WaitUntilListening(int logged)
+        {
+            var clock = Stopwatch.StartNew();
+            while (ServerLog.IndexOf("listening on", logged, StringComparison.Ordinal) < 0)
+            {
+                Assert.False(server.HasExited, "the test's server stopped (does another server hold port " + Port + "?):\n" + ServerLog);
+                Assert.True(clock.Elapsed.TotalSeconds < 30, "the server does not say it listens:\n" + ServerLog);
+                Thread.Sleep(100);
             }
         }
 

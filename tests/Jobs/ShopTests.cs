@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.Threading;
 using Prime31;
-using Rummy.Tests.Shop;
 using UnityEngine;
 using Xunit;
 
@@ -12,16 +11,6 @@ namespace Rummy.Tests.Jobs
     /// </summary>
     public class ShopTests
     {
-        static void WaitForServer(Play play, string text)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!play.ServerLog.Contains(text))
-            {
-                Assert.True(clock.Elapsed.TotalSeconds < 10, "the server logged no \"" + text + "\":\n" + play.ServerLog);
-                play.Game.Wait(0.2f);
-            }
-        }
-
         [Fact]
         public void ChipPacksFromTheServerAreListedAndTheStoresRefusalShows()
         {
@@ -50,7 +39,10 @@ namespace Rummy.Tests.Jobs
                 play.WaitFor("ElementLabelPackage");
                 GoogleIAB.TestMakeNextPurchaseSucceed();
                 play.Do("click ElementButtonIAP");
-                WaitForServer(play, "purchase of 'rummy.chips.10k'");
+                play.WaitForServer("purchase of 'rummy.chips.10k'");
+                play.Game.Wait(0.5f);
+                // One purchase service: one receipt goes to the server for one tap.
+                Assert.Equal(1, play.Count("CM_GOOGLE_APP_PURCHASE"));
                 play.Do("click ElementButtonCancel");
                 string screen = play.WaitFor("LabelMessage: \"Your purchase could not be completed (error 0).\"");
                 Assert.Contains(chips, screen);
@@ -178,25 +170,43 @@ namespace Rummy.Tests.Jobs
             }
         }
 
+        /// <summary>Joins a Points table and leaves it by the menu; returns the lobby screen after a moment.</summary>
+        static string JoinAndLeave(Play play)
+        {
+            play.Do("click ElementButtonPointsRummy");
+            play.WaitFor("ButtonMenu");
+            play.Do("click ButtonMenu");
+            play.WaitFor("ElementButtonBackToLobby");
+            play.Do("click ElementButtonBackToLobby");
+            play.WaitFor("LabelConfirm: \"Leave\"");
+            play.Do("click ButtonConfirm");
+            play.WaitFor("ElementButtonGetIAP");
+            play.Game.Wait(1);
+            return play.Do("show");
+        }
+
         [Fact]
-        public void RatingPopupAfterLeavingATableOpensTheStorePage()
+        public void RatingPopupComesAfterTenLaunchesAndThreeDaysAtATableToLobbyReturnAndOnlyOnce()
         {
             using (var play = new Play())
             {
-                // A player of some days' and launches' standing, as the rating plug-in counts them.
-                PlayerPrefs.SetString("UniRateFirstUsed", System.DateTime.Now.AddDays(-5).Ticks.ToString());
-                PlayerPrefs.SetInt("UniRateUseCount", 20);
+                // Days can't be waited here: the first use is set back, as a user may in the PlayerPrefs file.
+                play.Game.Wait(0.5f);
+                PlayerPrefs.SetString("UniRateFirstUsed", System.DateTime.Now.AddDays(-3).Ticks.ToString());
+                for (int launch = 2; launch <= 10; launch++)
+                {
+                    play.StartGame();
+                }
                 play.Lobby();
-                play.Do("click ElementButtonPointsRummy");
-                play.WaitFor("ButtonMenu");
-                play.Do("click ButtonMenu");
-                play.WaitFor("ElementButtonBackToLobby");
-                play.Do("click ElementButtonBackToLobby");
-                play.WaitFor("LabelConfirm: \"Leave\"");
-                play.Do("click ButtonConfirm");
+                JoinAndLeave(play);
                 play.WaitFor("ElementButtonLoveNow");
-                Assert.Contains("market://details?id=com.example.rummy", Shop.Shop.Printed(() => play.Do("click ElementButtonLoveNow")));
-                Assert.DoesNotContain("ElementButtonLoveNow", play.Do("show"));
+                Assert.Contains("[OpenURL]", Shop.Shop.Printed(() => play.Do("click ElementButtonLoveNow")));
+                Assert.DoesNotContain("ViewCommonPopupRating", play.Do("show"));
+                // The next prompt would come on the third return; a rated game asks no more.
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.DoesNotContain("ViewCommonPopupRating", JoinAndLeave(play));
+                }
             }
         }
 
@@ -215,13 +225,27 @@ namespace Rummy.Tests.Jobs
         }
 
         [Fact]
-        public void ShutdownNoticeShowsWhenTheLobbyOpens()
+        public void ShutdownNoticeShowsWhenTheLobbyOpensAlsoOnALaterConnection()
         {
             using (var play = new Play())
             {
                 play.WaitFor("ButtonGuestLogin");
                 play.Server("shutdown");
                 Thread.Sleep(300);
+                play.Do("click ButtonGuestLogin");
+                // The sale's and the day's reward popups of the first login may come first; the notice waits behind them.
+                var clock = Stopwatch.StartNew();
+                string screen;
+                while (!(screen = play.Do("show")).Contains("The server will restart soon for maintenance."))
+                {
+                    Assert.True(clock.Elapsed.TotalSeconds < 15, screen);
+                    play.Do(screen.Contains("ViewPopupSale") ? "click CancelButton" : "click ViewCommonPopupDailyReward/ElementButtonCancel");
+                    play.Game.Wait(0.5f);
+                }
+
+                // A new connection forgets the state until the server says it again at the login.
+                play.StartGame();
+                play.WaitFor("ButtonGuestLogin");
                 play.Do("click ButtonGuestLogin");
                 play.WaitFor("LabelMessage: \"The server will restart soon for maintenance.\"");
             }

@@ -89,7 +89,7 @@ namespace Rummy.Tests.Jobs
             using (var social = new SocialPlay())
             {
                 social.JoinPointsTable();
-                social.WaitForServer("sits at seat 2");
+                social.Play.WaitForServer("sits at seat 2");
                 string friend = social.MyFriends().Select(social.NameOf).First(n => !social.Play.ServerLog.Contains(n + " sits at seat"));
                 social.Play.Server("online " + social.Record(friend).GetProperty("Id") + " on");
                 social.Play.Do("click DynamicPlayerGame2/ElementButtonPlayer");

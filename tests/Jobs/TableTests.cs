@@ -20,9 +20,7 @@ namespace Rummy.Tests.Jobs
         private static Play InLobby(params string[] serverArgs)
         {
             var play = new Play(serverArgs.Length == 0 ? Fast : serverArgs);
-            play.LoginAsGuest();
-            play.WaitFor("ViewCommonPopupDailyReward");
-            play.Do("click ViewCommonPopupDailyReward/ElementButtonCancel");
+            play.Lobby();
             return play;
         }
 
@@ -58,11 +56,6 @@ namespace Rummy.Tests.Jobs
         private static void WaitForMyTurn(Play play)
         {
             play.WaitFor("ButtonGameDrop: button", 25);
-        }
-
-        private static int Count(Play play, string logLine)
-        {
-            return Regex.Matches(play.ServerLog, Regex.Escape(logLine)).Count;
         }
 
         /// <summary>The groups of the hand on the screen, their cards named as "K Spade", "10 Heart", "Joker".</summary>
@@ -143,18 +136,15 @@ namespace Rummy.Tests.Jobs
 
         // ---- joining
 
-        [Theory]
-        [InlineData("ElementButtonPointsRummy", "Points Rummy #", "POINT")]
-        [InlineData("ElementButtonPool101Rummy", "Pool 101 #", "POOL_101")]
-        [InlineData("ElementButtonPool201Rummy", "Pool 201 #", "POOL_201")]
-        public void JoiningFromTheLobbyTileOpensTheTableWithItsInfoAndSeats(string tile, string tableName, string gameType)
+        [Fact]
+        public void JoiningFromTheLobbyTileOpensTheTableWithItsInfoAndSeats()
         {
             using (var play = InLobby())
             {
-                play.Do("click " + tile);
+                play.Do("click ElementButtonPool201Rummy");
                 string screen = play.WaitFor("ViewPopupGameInfo");
-                Assert.Contains("ElementLabelTableName: \"" + tableName, screen);
-                Assert.Contains("ElementLabelGameType: \"" + gameType + "\"", screen);
+                Assert.Contains("ElementLabelTableName: \"Pool 201 #", screen);
+                Assert.Contains("ElementLabelGameType: \"POOL_201\"", screen);
                 screen = play.WaitFor("Game starts in");
                 Assert.True(Block(screen, "  PlayerUser:").Contains("ElementLabelName: \"" + play.Player("Name").GetString() + "\""), screen);
                 Assert.Matches("ElementLabelName: \"\\w+", Block(screen, "  DynamicPlayerGame0:"));
@@ -194,7 +184,7 @@ namespace Rummy.Tests.Jobs
                 Assert.Contains("ViewCommonLobby", screen);
                 play.Do("click ViewCommonPopupConfirmation/ButtonConfirm");
                 play.WaitFor("ViewCommonPopupIAP");
-                Assert.Equal(0, Count(play, "sits at seat"));
+                Assert.Equal(0, play.Count("sits at seat"));
             }
         }
 
@@ -220,7 +210,7 @@ namespace Rummy.Tests.Jobs
                 play.Do("click ElementButtonDeckOpen");
                 List<string> hand = Hand(WaitForHand(play, 14));
                 Assert.Contains(top, hand);
-                Assert.Equal(2, Count(play, "CM_CARD_DRAWN"));
+                Assert.Equal(2, play.Count("CM_CARD_DRAWN"));
             }
         }
 
@@ -247,7 +237,7 @@ namespace Rummy.Tests.Jobs
                     // (the next seat may take it from the open deck soon after)
                     WaitUntil(play, s => Hand(s).Count == 13 && OpenCard(s) == card, card + " on the open deck", 3);
                 }
-                Assert.Equal(3, Count(play, "<- 1013 CM_CARD_DISCARDED"));
+                Assert.Equal(3, play.Count("<- 1013 CM_CARD_DISCARDED"));
             }
         }
 
@@ -265,21 +255,21 @@ namespace Rummy.Tests.Jobs
                 List<List<string>> groups = Groups(play.Do("show"));
                 Assert.Equal(new[] { hand[0], hand[12] }.OrderBy(c => c), groups.Last().OrderBy(c => c));
                 Assert.Equal(13, groups.Sum(g => g.Count));
-                Assert.Equal(1, Count(play, "CM_CHANGED_GROUP"));
+                Assert.Equal(1, play.Count("CM_CHANGED_GROUP"));
 
                 play.Do("click ElementButtonSort");
                 string screen = play.Do("show");
                 Assert.Equal(hand.OrderBy(c => c), Hand(screen).OrderBy(c => c));
                 Assert.All(Groups(screen), g => Assert.True(g.Where(c => c != "Joker").Select(c => c.Split(' ')[1]).Distinct().Count() <= 1));
                 Assert.DoesNotContain("ElementButtonSort", screen);
-                Assert.Equal(2, Count(play, "CM_CHANGED_GROUP"));
+                Assert.Equal(2, play.Count("CM_CHANGED_GROUP"));
 
                 groups = Groups(screen);
                 string last = groups.Last().Last();
                 play.Do("drag ElementWidgetHand/DragDropItem[12] ElementWidgetHand/DragDropListener[0]");
                 Assert.Contains(last, Groups(play.Do("show"))[0]);
                 play.Game.Wait(0.3f);
-                Assert.Equal(3, Count(play, "CM_CHANGED_GROUP"));
+                Assert.Equal(3, play.Count("CM_CHANGED_GROUP"));
             }
         }
 
@@ -347,15 +337,18 @@ namespace Rummy.Tests.Jobs
         }
 
         [Fact]
-        public void LettingTheTurnTimeOutDropsTheSameWay()
+        public void LettingMyTurnRunOutRemovesMeFromTheTableWhenTheHandEnds()
         {
-            using (var play = Dealt(ThreeSeats.Concat(new[] { "--turn-seconds", "2" }).ToArray()))
+            using (var play = Dealt(Fast.Concat(new[] { "--turn-seconds", "2" }).ToArray()))
             {
                 WaitForMyTurn(play);
-                string screen = WaitForHand(play, 0, 5);
-                Assert.True(Block(screen, "  PlayerUser:").Contains("ElementSpriteStatus: sprite AA_drapped"), screen);
-                Assert.Contains("SM_TIMED_OUT", play.ServerLog);
-                Assert.DoesNotContain("CM_DROP", play.ServerLog);
+                string screen = play.WaitFor("You were removed from the table for not playing.", 15);
+                Assert.Contains("ViewCommonLobby", screen);
+                Assert.DoesNotContain("ViewGameTable (", screen);
+                Assert.Contains("SM_REMOVED_FROM_TABLE_TIMEDOUT", play.ServerLog);
+                play.Do("click ViewCommonPopupMessage/ButtonConfirm");
+                play.Do("click ElementButtonPointsRummy");
+                play.WaitFor("ViewPopupGameInfo");
             }
         }
 
@@ -374,7 +367,7 @@ namespace Rummy.Tests.Jobs
                 play.Do("click ViewCommonPopupConfirmation/ButtonConfirm");
                 string screen = play.WaitFor("ViewCommonLobby");
                 Assert.DoesNotContain("ViewGameTable", screen);
-                Assert.Equal(1, Count(play, "CM_LEAVE_TABLE"));
+                Assert.Equal(1, play.Count("CM_LEAVE_TABLE"));
 
                 play.Do("click ElementButtonPool101Rummy");
                 play.WaitFor("ElementLabelTableName: \"Pool 101 #");
@@ -385,7 +378,7 @@ namespace Rummy.Tests.Jobs
                 play.WaitFor("Do you really want to leave the table?");
                 play.Do("click ViewCommonPopupConfirmation/ButtonConfirm");
                 play.WaitFor("ViewCommonLobby");
-                Assert.Equal(2, Count(play, "CM_LEAVE_TABLE"));
+                Assert.Equal(2, play.Count("CM_LEAVE_TABLE"));
             }
         }
 

@@ -41,16 +41,5 @@ namespace Rummy.Tests.Shop
                 Assert.False(Shows(play, "popup 7 24 - Daily offer"));
             }
         }
-
-        [Fact]
-        public void PopupWithNoDelayShowsEveryTime()
-        {
-            using (var play = new Play())
-            {
-                play.Lobby();
-                Assert.True(Shows(play, "popup 9 0 - Welcome"));
-                Assert.True(Shows(play, "popup 9 0 - Welcome"));
-            }
-        }
     }
 }

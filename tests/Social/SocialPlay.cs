@@ -19,9 +19,7 @@ namespace Rummy.Tests.Social
 
         public SocialPlay()
         {
-            Play.LoginAsGuest();
-            Play.WaitFor("ViewCommonPopupDailyReward");
-            Play.Do("click ElementButtonCancel");
+            Play.Lobby();
         }
 
         public T Get<T>()
@@ -54,17 +52,6 @@ namespace Rummy.Tests.Social
                     return name.Groups[1].Value;
                 }
                 Xunit.Assert.True(clock.Elapsed.TotalSeconds < 15, "nobody sits at seat " + seat);
-                Play.Game.Wait(0.2f);
-            }
-        }
-
-        /// <summary>Runs the game until the server has logged the text.</summary>
-        public void WaitForServer(string text)
-        {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!Play.ServerLog.Contains(text))
-            {
-                Xunit.Assert.True(clock.Elapsed.TotalSeconds < 15, "the server did not log \"" + text + "\":\n" + Play.ServerLog);
                 Play.Game.Wait(0.2f);
             }
         }

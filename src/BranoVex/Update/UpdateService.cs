@@ -116,7 +116,7 @@ namespace BranoVex.Update
 			guiService.ShowConfirmationPopup(
 				new PopupCommonConfirmationData {
 				Title = GameDataKey.ServiceAuth_OutOfDate_MessageTitle.ToLocalizationText(),
-				Message = GameDataKey.ServiceAuth_OutOfDate_MessageRequired.ToLocalizationText(),
+				Message = GameDataKey.ServiceAuth_OutOfDate_MessageOptional.ToLocalizationText(),
 				ConfirmButton = GameDataKey.ServiceAuth_OutOfDate_ButtonYes.ToLocalizationText(),
 				DeclineButton = GameDataKey.ServiceAuth_OutOfDate_ButtonNo.ToLocalizationText()
 			},

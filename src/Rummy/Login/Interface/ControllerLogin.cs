@@ -10,7 +10,7 @@ using Rummy.Interface;
 namespace Rummy.Login.Interface
 {
     /// <summary>
-    /// Login screen controller. Only the guest login button is wired here. The rest of the
+    /// Login screen controller. The guest and Facebook login buttons are wired here. The rest of the
     /// behaviour comes from the common base controller.
     /// </summary>
     [Singleton]
@@ -24,8 +24,9 @@ namespace Rummy.Login.Interface
 
         protected override void RegisterClickHandler()
         {
-            // The button's click is routed to the base class guest login.
+            // The buttons' clicks are routed to the base class guest and Facebook logins.
             View.GetElement<IElementButton>(ElementsViewCommonLogin.ButtonGuestLogin).Register(LoginGuest);
+            View.GetElement<IElementButton>(ElementsViewCommonLogin.ButtonFacebookLogin).Register(LoginFacebook);
         }
 
         public override Enum GetViewName()

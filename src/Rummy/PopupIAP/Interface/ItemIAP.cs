@@ -25,6 +25,15 @@ namespace Rummy.PopupIAP.Interface
             this.mobilePurchase = mobilePurchase;
         }
 
+        /// <summary>
+        /// The one purchase service the rows buy through; the sale popup buys through it too, so a
+        /// purchase's receipt is sent and credited once.
+        /// </summary>
+        public IMobilePurchaseService MobilePurchase
+        {
+            get { return mobilePurchase; }
+        }
+
         protected override string GetPooledItemTag()
         {
             return TAG;

@@ -6,7 +6,7 @@ namespace Rummy.PopupSale.Interface
     using BranoVex.Interface;
     using BranoVex.Interface.Common.PopupSale;
     using Rummy.Interface.Views;
-    using BranoVex.Purchase;
+    using Rummy.PopupIAP.Interface;
 
     /// <summary>
     /// Sale popup giving the common base its view's element ids.
@@ -15,7 +15,7 @@ namespace Rummy.PopupSale.Interface
     public class ControllerPopupSale : ControllerCommonPopupSale
     {
         [Inject]
-        public ControllerPopupSale(IGuiService guiService, IMobilePurchaseService mobilePurchase) : base(guiService, mobilePurchase)
+        public ControllerPopupSale(IGuiService guiService, ItemIAP itemIAP) : base(guiService, itemIAP.MobilePurchase)
         {
         }
 
