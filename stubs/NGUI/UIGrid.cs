@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIGrid: Reposition lays the children out in cells (row by row, maxPerLine per line,
-// optionally sorted by name), skipping inactive ones when hideInactive, then calls onReposition.
+// Stand-in for NGUI's UIGrid: Reposition lays the children out in one row of cells
+// (optionally sorted by name), skipping inactive ones when hideInactive, then calls onReposition.
 // As in NGUI, a reposition asked before Start waits for Start, and repositionNow waits for the next Update.
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,23 +8,14 @@ public class UIGrid : UIWidgetContainer
 {
 	public delegate void OnReposition();
 
-	public enum Arrangement
-	{
-		Horizontal,
-		Vertical
-	}
-
 	public enum Sorting
 	{
 		None,
 		Alphabetic
 	}
 
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public Sorting sorting = Sorting.None;
-	public int maxPerLine = 0;
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
 	public bool hideInactive = true;
 	public OnReposition onReposition;
 
@@ -82,18 +73,10 @@ public class UIGrid : UIWidgetContainer
 		}
 
 		int x = 0;
-		int y = 0;
 		foreach (Transform t in list)
 		{
 			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, z)
-				: new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+			t.localPosition = new Vector3(cellWidth * x++, 0f, z);
 		}
 
 		if (onReposition != null)

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Application, Screen, SystemInfo, Handheld and their enums. By default this is an Android
-// device (Engine.Platform / Engine.IsEditor). OpenURL and Vibrate print a line and do nothing else; Quit asks the
+// Stand-in for UnityEngine.Application, Screen, SystemInfo, Handheld and their enums. This is an Android device,
+// not the editor. OpenURL and Vibrate print a line and do nothing else; Quit asks the
 // host to stop (Engine.QuitRequested); LoadLevelAdditiveAsync asks the host's scene loader.
 using System;
 using UnityEngine.Headless;
@@ -30,8 +30,8 @@ namespace UnityEngine
     {
         internal static string levelName = string.Empty;
 
-        public static RuntimePlatform platform { get { return Engine.Platform; } }
-        public static bool isEditor { get { return Engine.IsEditor; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
         public static string loadedLevelName { get { return levelName; } }

@@ -21,8 +21,6 @@ namespace UnityEngine
         internal override string GetName() { return owner != null ? owner.name : base.GetName(); }
         internal override void SetName(string value) { if (owner != null) owner.name = value; else base.SetName(value); }
 
-        public bool CompareTag(string tag) { return owner.CompareTag(tag); }
-
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
@@ -54,8 +52,6 @@ namespace UnityEngine
                 Engine.RefreshBehaviour(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && owner != null && owner.activeInHierarchy; } }
 
         internal void SetEnabledSilently(bool value) { isEnabled = value; }
     }

@@ -43,10 +43,6 @@ namespace UnityEngine.Headless
         /// <summary>Set once the game has called Application.Quit().</summary>
         public static bool QuitRequested { get; private set; }
 
-        public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
-
-        public static bool IsEditor { get; set; }
-
         /// <summary>Default: env RUMMY_PLAYERPREFS, else ~/.rummy/playerprefs.json.</summary>
         public static string PlayerPrefsPath
         {
@@ -125,10 +121,6 @@ namespace UnityEngine.Headless
             keyboard.done = true;
             return true;
         }
-
-        public static void SendApplicationPause(bool paused) { SendToActive("OnApplicationPause", paused); }
-
-        public static void SendApplicationFocus(bool focus) { SendToActive("OnApplicationFocus", focus); }
 
         /// <summary>One frame.</summary>
         public static void Tick(float deltaSeconds)
@@ -388,16 +380,6 @@ namespace UnityEngine.Headless
             {
                 MethodInfo method = Message(b.GetType(), name, Type.EmptyTypes);
                 if (method != null && Runs(b)) Invoke(b, method, null);
-            }
-        }
-
-        private static void SendToActive(string name, bool value)
-        {
-            Type[] parameters = { typeof(bool) };
-            foreach (MonoBehaviour b in behaviours.ToArray())
-            {
-                MethodInfo method = Message(b.GetType(), name, parameters);
-                if (method != null && !b.destroyed && b.gameObject.activeInHierarchy) Invoke(b, method, new object[] { value });
             }
         }
 

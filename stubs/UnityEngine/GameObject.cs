@@ -74,8 +74,6 @@ namespace UnityEngine
 
         internal void SetActiveSilently(bool value) { activeFlag = value; }
 
-        public bool CompareTag(string tag) { return tagName == tag; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type componentType)
@@ -217,18 +215,6 @@ namespace UnityEngine
                 if (go.tagName == tag && go.activeInHierarchy) return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in Engine.SceneObjects(false))
-            {
-                if (go.tagName == tag && go.activeInHierarchy) found.Add(go);
-            }
-            return found.ToArray();
         }
     }
 }

@@ -22,8 +22,6 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> current = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key) { return current.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return current.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return current.Contains(key); }
     }
 

@@ -4,7 +4,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static double timeValue;
-        internal static double unscaledTimeValue;
         internal static float deltaTimeValue;
         internal static float unscaledDeltaTimeValue;
         internal static double realtimeValue;
@@ -12,12 +11,10 @@ namespace UnityEngine
 
         public static float time { get { return (float)timeValue; } }
         public static float deltaTime { get { return deltaTimeValue; } }
-        public static float unscaledTime { get { return (float)unscaledTimeValue; } }
         public static float unscaledDeltaTime { get { return unscaledDeltaTimeValue; } }
         public static float realtimeSinceStartup { get { return (float)realtimeValue; } }
         public static int frameCount { get { return frameCountValue; } }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         internal static void Advance(float seconds)
         {
@@ -25,13 +22,12 @@ namespace UnityEngine
             unscaledDeltaTimeValue = seconds;
             deltaTimeValue = seconds * timeScale;
             timeValue += deltaTimeValue;
-            unscaledTimeValue += seconds;
             realtimeValue += seconds;
         }
 
         internal static void Reset()
         {
-            timeValue = unscaledTimeValue = realtimeValue = 0.0;
+            timeValue = realtimeValue = 0.0;
             deltaTimeValue = unscaledDeltaTimeValue = 0f;
             frameCountValue = 0;
             timeScale = 1f;

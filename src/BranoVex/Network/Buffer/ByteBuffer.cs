@@ -50,35 +50,14 @@ namespace BranoVex.Network.Buffer
             lim = count;
         }
 
-        public ByteOrder order()
-        {
-            return byteOrder;
-        }
-
-        public ByteBuffer order(ByteOrder newOrder)
-        {
-            byteOrder = newOrder;
-            return this;
-        }
-
         public byte[] array()
         {
             return hb;
         }
 
-        public int arrayOffset()
-        {
-            return offset;
-        }
-
         public byte get()
         {
             return hb[offset + NextIndex(1)];
-        }
-
-        public byte get(int index)
-        {
-            return hb[offset + index];
         }
 
         public ByteBuffer get(byte[] dst)
@@ -90,12 +69,6 @@ namespace BranoVex.Network.Buffer
         public ByteBuffer put(byte value)
         {
             hb[offset + NextPutIndex(1)] = value;
-            return this;
-        }
-
-        public ByteBuffer put(int index, byte value)
-        {
-            hb[offset + index] = value;
             return this;
         }
 

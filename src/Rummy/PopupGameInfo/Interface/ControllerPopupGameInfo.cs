@@ -275,7 +275,7 @@ namespace Rummy.PopupGameInfo.Interface
             // view.
             GuiService.ExecuteWhenPopupIsEnabled<ControllerPopupGameInfo>(() =>
             {
-                // Every game type except POINTS is treated as a pool table.
+                // Every game type except POINT is treated as a pool table.
                 if (tableData.Config.gameType != GameType.POINT)
                 {
                     ShowPoolLayout(tableData.Config.pointRummyValue);

@@ -65,7 +65,7 @@ namespace Rummy.Scripts.Audio
 
         private void OnMyPlayerStateUpdated(RummyGamerState gamerState)
         {
-            // Any state other than STARTED ends the turn and stops the countdown sound.
+            // Any state other than ACTIVE_TURN ends the turn and stops the countdown sound.
             if (gamerState != RummyGamerState.ACTIVE_TURN)
             {
                 isMyPlayersTurn = false;

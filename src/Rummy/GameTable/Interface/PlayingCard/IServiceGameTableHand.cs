@@ -1,21 +1,10 @@
-using BranoVex.CardGame.Model;
-using Calleza.Packets;
-
 namespace Rummy.GameTable.Interface.PlayingCard
 {
     /// <summary>
-    /// The local player's hand as card groups, changed by the table's buttons and drags.
+    /// The local player's hand as card groups. Its callers hold ServiceGameTableHand itself, so
+    /// the interface offers no calls.
     /// </summary>
     public interface IServiceGameTableHand
     {
-        void CleanUp();
-        void GroupCards();
-        void AddDrawnCard(Card card);
-        ICard GetSelectedCard();
-        void DiscardCard(ICard selectedCard);
-        CardGroup[] GetCardGroups();
-        void Sort();
-        void MoveCardToCardGroup(ICard cardToBeMoved, ICard destinationCard);
-        void ResetCard(ICard card);
     }
 }
