@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using Prime31;
 using Rummy.Tests.Jobs;
 using UnityEngine;
@@ -40,12 +39,7 @@ namespace Rummy.Tests.Shop
             play.StartGame();
             play.LoginAsGuest();
 
-            var clock = Stopwatch.StartNew();
-            while (!play.ServerLog.Contains("(order 'order.pending') not validated"))
-            {
-                Assert.True(clock.Elapsed.TotalSeconds < 10, play.ServerLog);
-                play.Game.Wait(0.2f);
-            }
+            play.WaitForServer("(order 'order.pending') not validated");
             play.Game.Wait(1f);
             Assert.DoesNotContain("order.credited", play.ServerLog);
         }
