@@ -75,8 +75,13 @@ namespace BranoVex.Animation.Tween.LeanTween
 
         protected override void BeginReset()
         {
-            // Sets direction to 0 on each descriptor, which the paused check then reads as paused.
-            ltDescrs.ForEach(tween => tween.direction = 0);
+            // Sets direction to 0 on each descriptor, which the paused check then reads as paused,
+            // and rewinds elapsed time so the next start plays from the beginning.
+            ltDescrs.ForEach(tween =>
+            {
+                tween.direction = 0;
+                tween.passed = 0f;
+            });
         }
 
         private void ValidateCanAddSettings()
@@ -172,11 +177,11 @@ namespace BranoVex.Animation.Tween.LeanTween
         {
             ltDescrs.Add(global::LeanTween.move(ObjectToTween, targetTransform.position, TweenTimeSeconds).pause());
 
-            // The check uses local scale but the target is lossy scale; scale and rotate are added
-            // only when different to avoid redundant tweens.
-            if (targetTransform.localScale != ObjectToTween.transform.localScale)
+            // The check and the target both use lossy scale, converted to local scale for the tween;
+            // scale and rotate are added only when different to avoid redundant tweens.
+            if (targetTransform.lossyScale != ObjectToTween.transform.lossyScale)
             {
-                ltDescrs.Add(global::LeanTween.scale(ObjectToTween, targetTransform.lossyScale, TweenTimeSeconds).pause());
+                ltDescrs.Add(global::LeanTween.scale(ObjectToTween, ToLocalScale(ObjectToTween.transform, targetTransform.lossyScale), TweenTimeSeconds).pause());
             }
 
             if (targetTransform.rotation != ObjectToTween.transform.rotation)
@@ -185,6 +190,18 @@ namespace BranoVex.Animation.Tween.LeanTween
             }
 
             return this;
+        }
+
+        private static Vector3 ToLocalScale(Transform transform, Vector3 globalScale)
+        {
+            Transform parent = transform.parent;
+            if (parent == null)
+            {
+                return globalScale;
+            }
+
+            Vector3 parentScale = parent.lossyScale;
+            return new Vector3(globalScale.x / parentScale.x, globalScale.y / parentScale.y, globalScale.z / parentScale.z);
         }
 
         public override ITweenActions TweenToLocalTransform(Transform targetTransform)
