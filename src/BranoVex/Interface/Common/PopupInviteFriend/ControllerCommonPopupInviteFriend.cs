@@ -45,7 +45,7 @@ namespace BranoVex.Interface.Common.PopupInviteFriend {
             OnClickCancel( el );
             // Any platform other than Android uses the iOS text; the text is escaped to fit in the
             // link.
-            Application.OpenURL( "sms:?body=" + Uri.EscapeUriString( Application.platform == RuntimePlatform.Android ? SMSAndroid() : SMSiOS() ) );
+            Application.OpenURL( "sms:?body=" + Uri.EscapeDataString( Application.platform == RuntimePlatform.Android ? SMSAndroid() : SMSiOS() ) );
         }
 
         private void OnClickFacebook( GuiElement el ) {
@@ -62,7 +62,7 @@ namespace BranoVex.Interface.Common.PopupInviteFriend {
         private void OnClickWhatsapp( GuiElement el ) {
             OnClickCancel( el );
             // Like SMS, only Android picks the Android text; everything else gets the iOS one.
-            Application.OpenURL(  "whatsapp://send?text=" + Uri.EscapeUriString( Application.platform == RuntimePlatform.Android ? WAAndroid() : WAiOS() ) );
+            Application.OpenURL(  "whatsapp://send?text=" + Uri.EscapeDataString( Application.platform == RuntimePlatform.Android ? WAAndroid() : WAiOS() ) );
         }
 
 
