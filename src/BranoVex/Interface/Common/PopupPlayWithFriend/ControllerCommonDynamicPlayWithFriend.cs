@@ -65,12 +65,15 @@ namespace BranoVex.Interface.Common.PopupPlayWithFriend
         }
 
         /// <summary>
-        /// Call once per spawn. Each call adds another handler to Online, and nothing here removes
-        /// it. A row reused from the pool with another friend therefore keeps toggling from the old
-        /// friend's status too.
+        /// Call once per spawn. Each call removes the handler added to the previous friend's Online
+        /// before adding one to the new friend's Online.
         /// </summary>
         public void Initialize(FriendData friendData)
         {
+            if (FriendData != null)
+            {
+                FriendData.Online.OnUpdatedEvent -= ToggleOnline.SetToggle;
+            }
             FriendData = friendData;
             LabelPlayerName.SetText(FriendData.Name);
             ToggleOnline.SetToggle(FriendData.Online.Data);
@@ -80,6 +83,10 @@ namespace BranoVex.Interface.Common.PopupPlayWithFriend
             // given another friend.
             serviceImage.GetGamePlayerProfileImage(texture =>
                                                    {
+                                                       if (FriendData != friendData)
+                                                       {
+                                                           return;
+                                                       }
                                                        TextureImage.SetTexture(texture);
                                                    }, FriendData.FacebookId);
 
