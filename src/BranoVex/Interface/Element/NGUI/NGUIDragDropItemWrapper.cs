@@ -63,10 +63,11 @@ namespace BranoVex.Interface.Element.NGUI
         /// </summary>
         protected override void OnDragDropMove(Vector3 delta)
         {
-            // Needs setting from OnDragDropStart and a parent; a zero scale gives an infinite
-            // delta.
-            delta.x *= 1 / setting.CurrentSetting.Scale.x * (1/parent.localScale.x);
-            delta.y *= 1 / setting.CurrentSetting.Scale.y * (1/parent.localScale.y);
+            // Needs setting from OnDragDropStart; without a parent its scale counts as 1. A zero
+            // scale gives an infinite delta.
+            Vector3 parentScale = parent ? parent.localScale : Vector3.one;
+            delta.x *= 1 / setting.CurrentSetting.Scale.x * (1/parentScale.x);
+            delta.y *= 1 / setting.CurrentSetting.Scale.y * (1/parentScale.y);
 
             base.OnDragDropMove(delta);
         }
