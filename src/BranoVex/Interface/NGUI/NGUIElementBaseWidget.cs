@@ -17,11 +17,11 @@ namespace BranoVex.Interface.NGUI
         }
 
         /// <summary>
-        /// Reads the backing field directly, so it is null until Widget has been accessed once.
+        /// Reads the depth through Widget, so the widget is fetched on first use.
         /// </summary>
         public int Depth
         {
-            get { return this.widget.depth; }
+            get { return Widget.depth; }
         }
 
         public void SetDimension(int width, int height)
