@@ -22,6 +22,7 @@ namespace BranoVex.Interface.NGUI
 
         public void StartTimer(DateTime timeFinish, EnumTimeSpan timeSpan, params string[] timeSeperators)
         {
+            StopTimer();
             this.timeSeperators = timeSeperators;
             this.timeFinish = timeFinish;
             this.timeSpan = timeSpan;
