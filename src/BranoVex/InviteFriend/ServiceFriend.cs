@@ -42,6 +42,12 @@ namespace BranoVex.InviteFriend
         /// arrive or are answered, so the getters below wrap it again.
         /// </summary>
         private int loopIndex = 0;
+
+        /// <summary>
+        /// Inviter id of the request last returned by a getter, so a response reaches that request
+        /// even when the enumeration order has changed since.
+        /// </summary>
+        private long? currentRequestId;
         
         public int RequestCount {
             get { return friendRequests.Count; }
@@ -278,9 +284,13 @@ namespace BranoVex.InviteFriend
 
         public void RespondToCurrentRequest(bool accept)
         {
+            // The request last returned by a getter is answered while it is still pending. Otherwise
             // loopIndex is used as it stands. After a removal it can equal Count, so call
             // GetCurrentOrNextRequest first to wrap it.
-            SendFriendInvitationResponse(GetRequestByIndex(loopIndex).id, accept);
+            long requestId = currentRequestId.HasValue && friendRequests.ContainsKey(currentRequestId.Value)
+                ? currentRequestId.Value
+                : GetRequestByIndex(loopIndex).id;
+            SendFriendInvitationResponse(requestId, accept);
         }
 
         public FriendDataBasePacketData GetFirstRequest()
@@ -335,7 +345,9 @@ namespace BranoVex.InviteFriend
             // Count - 1 would be -1.
             Preconditions.CheckArgument(!HasNoRequests(), "No friend requests");
             indexManipulation();
-            return GetRequestByIndex(loopIndex);
+            FriendDataBasePacketData request = GetRequestByIndex(loopIndex);
+            currentRequestId = request.id;
+            return request;
         }
         
         private FriendDataBasePacketData GetRequestByIndex(int index)
