@@ -2,6 +2,7 @@ using CmnTools.Suice;
 using BranoVex.Data;
 using BranoVex.Interface.Views;
 using BranoVex.Util;
+using System.Globalization;
 using UnityEngine;
 
 namespace BranoVex.Localization
@@ -68,7 +69,7 @@ namespace BranoVex.Localization
         public int GetLocalizedInt(GameDataKey key)
         {
             // The typed getters parse the stored text; text that does not parse throws
-            // FormatException. float and double parsing use the current culture's decimal
+            // FormatException. float and double parsing use the invariant culture's decimal
             // separator.
             return int.Parse(LanguageManager.Instance.GetTextValue(key.ToString()));
         }
@@ -80,12 +81,12 @@ namespace BranoVex.Localization
 
         public float GetLocalizedFloat(GameDataKey key)
         {
-            return float.Parse(LanguageManager.Instance.GetTextValue(key.ToString()));
+            return float.Parse(LanguageManager.Instance.GetTextValue(key.ToString()), CultureInfo.InvariantCulture);
         }
 
         public double GetLocalizedDouble(GameDataKey key)
         {
-            return double.Parse(LanguageManager.Instance.GetTextValue(key.ToString()));
+            return double.Parse(LanguageManager.Instance.GetTextValue(key.ToString()), CultureInfo.InvariantCulture);
         }
 
         public string GetLocalizedString(GameDataKey key)
