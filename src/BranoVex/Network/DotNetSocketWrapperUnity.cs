@@ -193,15 +193,9 @@ namespace BranoVex.Network
             }
             catch (Exception e)
             {
-                // A packet was handled and only part of the next length is here: it stays at the
-                // front of the buffer and the next read completes it.
-                bool lengthIncomplete = e is BufferUnderflowException && readStateObject.ReadState == ReadState.Start && readBuffer.remaining() < 2;
-                if (!lengthIncomplete)
-                {
-                    Debug.LogError("Could not read packet, closing the connection: " + e);
-                    OnConnectionLost(e);
-                    return;
-                }
+                Debug.LogError("Could not read packet, closing the connection: " + e);
+                OnConnectionLost(e);
+                return;
             }
             BeginReceive();
         }

@@ -57,6 +57,7 @@ namespace BranoVex.Network.Packets
 
             if (readStateObject.ReadState == ReadState.Start)
             {
+                if (readBuffer.remaining() < 2) return;
                 // The two-byte length prefix counts itself, so a value of 130 leaves 128 bytes of
                 // packet body to wait for.
                 int packetSize = readBuffer.getShort();
@@ -173,7 +174,7 @@ namespace BranoVex.Network.Packets
                 if (packetListeners.ContainsKey(packetType))
                 {
                     List<PacketListenerMethod> methodHandlers = packetListeners[packetType];
-                    foreach (PacketListenerMethod methodHandler in methodHandlers)
+                    foreach (PacketListenerMethod methodHandler in methodHandlers.ToArray())
                     {
                         // One failing listener is logged and does not stop the others or later
                         // base-type listeners.
