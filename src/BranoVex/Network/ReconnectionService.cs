@@ -218,6 +218,7 @@ namespace BranoVex.Network
             {
                 isUpdatingServer = false;
                 reconnectionPopup.Disable();
+                reconnectionPopup = null;
             }
         }
 
@@ -294,9 +295,14 @@ namespace BranoVex.Network
 
         private void ShowConnectionInfoPopup(GameDataKey title, GameDataKey message)
         {            
-            // The popup is stored when created so a later successful connection can close it.
+            // The popup is stored when created so a later successful connection can close it;
+            // a previously stored popup is closed when a newer one replaces it.
             guiService.ShowGenericPopup(new PopupCommonMessageData{Message = message.ToLocalizationText(), Title = title.ToLocalizationText()}, true, reconnectionPopup =>
             {
+                if (this.reconnectionPopup != null && this.reconnectionPopup != reconnectionPopup)
+                {
+                    this.reconnectionPopup.Disable();
+                }
                 this.reconnectionPopup = reconnectionPopup;
                 this.reconnectionPopup.UpdateInterfaceLayer(InterfaceLayer.SystemPopupInterface);
             });
