@@ -9,8 +9,8 @@ namespace BranoVex.Setting
 	public class HelperSupportEmail
 	{
 		/// <summary>
-		/// The subject is URL-escaped but the body is not, so the line breaks in the body go into
-		/// the mailto URI as they are.
+		/// The subject and the body are both URL-escaped before they go into
+		/// the mailto URI.
 		/// </summary>
 		const string ADDRESS = "support@cardgame-help.example";
 		const string DEVICE_NAME = "Device Name:";
@@ -68,7 +68,7 @@ namespace BranoVex.Setting
 
 		private void Email(string body)
 		{				
-			string uri = new StringBuilder().AppendFormat("mailto:{0}?subject={1}&body={2}", ADDRESS, SUBJECT.EscapeURL(), body).ToString();         
+			string uri = new StringBuilder().AppendFormat("mailto:{0}?subject={1}&body={2}", ADDRESS, SUBJECT.EscapeURL(), body.EscapeURL()).ToString();         
 			Application.OpenURL(uri);
 		}
 	}
