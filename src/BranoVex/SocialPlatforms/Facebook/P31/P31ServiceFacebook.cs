@@ -41,6 +41,8 @@ namespace BranoVex.SocialPlatforms.Facebook.P31
 		private readonly BranoVexConfig config;
 		private readonly AnalyticsManager analyticsManager;
         private bool _facebookSdkInitialized;
+		private Action<string, List<string>> pendingInviteCallback;
+		private Action<string> pendingPostCallback;
 		
 		[Inject]
 		public P31ServiceFacebook (IGuiService guiService, BranoVexConfig config, 
@@ -199,6 +201,7 @@ namespace BranoVex.SocialPlatforms.Facebook.P31
 			if(IsLoggedIn) {
 				var parameters = new Dictionary<string, string>() {{"title", config.FacebookConfig.InviteTitle}, 
 					{"message", config.FacebookConfig.InviteMessage}, {"filters", "app_non_users"}};
+				pendingInviteCallback = onInvited;
 				FacebookCombo.showDialog("apprequests", parameters);
 			} else {
 				ged.BroadcastEvent(new EventFacebookRequestLogin());
@@ -239,6 +242,7 @@ namespace BranoVex.SocialPlatforms.Facebook.P31
 				{"picture", config.FacebookConfig.ImagesLocation + img},
 				{"actionName", action},
 				{"actionLink", link}};
+				pendingPostCallback = onSuccess;
 				FacebookCombo.showFacebookShareDialog(data);
 			} else {
 				ged.BroadcastEvent(new EventFacebookRequestLogin());	
@@ -282,8 +286,18 @@ namespace BranoVex.SocialPlatforms.Facebook.P31
 			// No recipient ids means a plain share rather than an invite.
 			if(idList.Count == 0) {
 				ReportWallPost(FacebookPostType.OTHER, invitationId);
+				var postCallback = pendingPostCallback;
+				pendingPostCallback = null;
+				if(postCallback != null) {
+					postCallback(invitationId);
+				}
 			} else {
 				SendServerFacebookFriendInviteInfo(idList.ToArray());
+				var inviteCallback = pendingInviteCallback;
+				pendingInviteCallback = null;
+				if(inviteCallback != null) {
+					inviteCallback(invitationId, idList.Select(id => id.ToString()).ToList());
+				}
 			}
 		}
 		
@@ -339,9 +353,17 @@ namespace BranoVex.SocialPlatforms.Facebook.P31
 			
 				global::Facebook.instance.postImage(data, config.FacebookConfig.PostScreenShotMessage, 
 				    (error, obj) => {
-						// This runs for every result, including an empty error, so the failed
-						// event is broadcast on success as well.
-						ged.BroadcastEvent(new EventFacebookPostScreenshotFailed {Error = error});
+						// This runs for every result; an empty error means the upload succeeded.
+						if(string.IsNullOrEmpty(error)) {
+							if(onPublish != null) {
+								onPublish(true);
+							}
+						} else {
+							ged.BroadcastEvent(new EventFacebookPostScreenshotFailed {Error = error});
+							if(onPublish != null) {
+								onPublish(false);
+							}
+						}
 					});
 				
 			} else {
