@@ -27,9 +27,15 @@ namespace Calleza.Packets
         protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
         {
             // Placeholder length slot, followed by the id-stamped card body.
+            int lengthPos = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int start = buffer.Position;
             this.card.SetPacketId(pf.GetPacketId(this.card));
             this.card.WritePacketBody(protocol, buffer, pf);
+            int end = buffer.Position;
+            buffer.position(lengthPos);
+            protocol.WriteShort(buffer, end - start);
+            buffer.position(end);
             protocol.WriteLong(buffer, this.gameId);
         }
     }
