@@ -32,9 +32,15 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, this.cardGroups.Length);
             for (int i = 0; i < this.cardGroups.Length; i++)
             {
+                int lengthPos = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int start = buffer.Position;
                 this.cardGroups[i].SetPacketId(pf.GetPacketId(this.cardGroups[i]));
                 this.cardGroups[i].WritePacketBody(protocol, buffer, pf);
+                int end = buffer.Position;
+                buffer.position(lengthPos);
+                protocol.WriteShort(buffer, end - start);
+                buffer.position(end);
             }
         }
     }
