@@ -51,9 +51,8 @@ namespace Calleza.Packets
 
         public override int GetHashCode()
         {
-            // The hash stays per instance, so two equal cards can hash differently and may not
-            // match as dictionary or set keys.
-            return base.GetHashCode();
+            // The hash follows the id, so equal cards hash alike as dictionary or set keys.
+            return id.GetHashCode();
         }
 
         public override string ToString()
