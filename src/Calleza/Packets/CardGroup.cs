@@ -126,11 +126,17 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, cards.Length);
             for (int i = 0; i < cards.Length; i++)
             {
-                // The length prefix is written as 0 and never patched here. The reader then jumps
-                // back to the start of each card's body after reading it.
+                // The length prefix is written as 0 first, then patched with the byte length of
+                // the card's body once the body has been written.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 cards[i].SetPacketId(pf.GetPacketId(cards[i]));
                 cards[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
             protocol.WriteLong(buffer, createdTimeMS);
         }
