@@ -312,11 +312,17 @@ namespace Calleza.Packets
             for (int i = 0; i < this.daysBonus.Length; ++i) {
                 // This writes the 16-bit length slot that ReadPacketData expects before each
                 // nested entry. Slot first, body second, matching the read order.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int packetOffset = buffer.Position;
                 // The nested packet is stamped with the id the factory assigns to its type, so a
                 // reader's CreatePacket can rebuild the same type.
                 this.daysBonus[i].SetPacketId(pf.GetPacketId(this.daysBonus[i]));
                 this.daysBonus[i].WritePacketBody(protocol, buffer, pf);
+                int packetEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, (short) (packetEnd - packetOffset));
+                buffer.position(packetEnd);
             }
         }
     }
@@ -376,10 +382,16 @@ namespace Calleza.Packets
         {
             // The length slot goes before the config body. It is written first so the field order
             // matches ReadPacketData, where the length precedes the nested packet. A null config
-            // throws on the next line.
+            // throws when its packet id is set.
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int packetOffset = buffer.Position;
             this.config.SetPacketId(pf.GetPacketId(this.config));
             this.config.WritePacketBody(protocol, buffer, pf);
+            int packetEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, (short) (packetEnd - packetOffset));
+            buffer.position(packetEnd);
             protocol.WriteInt(buffer, this.consecutiveLoginDays);
             protocol.WriteLong(buffer, this.rewardChipsAmount);
         }
