@@ -97,7 +97,10 @@ namespace Rummy.BannerAds
         private void OnDestroy()
         {
             m_AdButton.onClick.RemoveAllListeners();
-            Instance = null;
+            if (Instance == this)
+            {
+                Instance = null;
+            }
         }
 
         public void EnableMainMenuAd()
