@@ -21,6 +21,7 @@ namespace Rummy.GameTable.Interface.Player
         protected DataContainer<TableSeatData> SeatData;
         private readonly UnityTaskManager taskManager;
         private TweenTimerTask activeTweenTimerTask;
+        private TableSeatData appliedSeat;
 
         protected abstract Enum EnumChat();
         protected abstract Enum EnumTimer();
@@ -175,13 +176,15 @@ namespace Rummy.GameTable.Interface.Player
             // Unsubscribe from the previous seat first, or each update would stack duplicate
             // handlers. The guard matches the subscription, which only attaches state listeners to
             // non-empty seats.
-            if (SeatData != null && !SeatData.Data.IsEmpty)
+            if (appliedSeat != null)
             {
-                SeatData.Data.OnActiveTurn -= Active;
-                SeatData.Data.GameData.State.OnUpdatedEvent -= OnSeatStateUpdated;
-                SeatData.Data.OnChat -= ShowChatMessage;
+                appliedSeat.OnActiveTurn -= Active;
+                if (!appliedSeat.IsEmpty)
+                    appliedSeat.GameData.State.OnUpdatedEvent -= OnSeatStateUpdated;
+                appliedSeat.OnChat -= ShowChatMessage;
             }
 
+            appliedSeat = updatedGamerSeat;
             if (!updatedGamerSeat.IsEmpty)
             {
                 updatedGamerSeat.GameData.State.OnUpdatedEvent += OnSeatStateUpdated;
@@ -190,8 +193,7 @@ namespace Rummy.GameTable.Interface.Player
                 OnSeatStateUpdated(updatedGamerSeat.GameData.State.Data);
                 LabelPoints.SetGameData(updatedGamerSeat.GameData.Points);
             }
-            // Turn and chat handlers are attached even for empty seats, while the unsubscribe
-            // above skips empty ones.
+            // Turn and chat handlers are attached even for empty seats.
             updatedGamerSeat.OnActiveTurn += Active;
             updatedGamerSeat.OnChat += ShowChatMessage;
 
@@ -254,8 +256,8 @@ namespace Rummy.GameTable.Interface.Player
             }
             GameType = gameType;
             Debug.Log("Populate Seat Data: " + seatData.Data);
-            // The seat is applied before SeatData is reassigned. Inside that call SeatData still
-            // refers to the old container, so handlers are removed from the old seat.
+            // The seat is applied before SeatData is reassigned; that call removes the handlers
+            // from the seat applied last.
             OnGamerSeatUpdatedEvent(seatData.Data);
             LabelPoints.SetText("0");
             // The points widget is hidden in POINT games.
@@ -301,7 +303,7 @@ namespace Rummy.GameTable.Interface.Player
 
         private void Declaration()
         {
-            TweenTimer(20000f, SeatData.Data.GameData.EndDeclarationLocalTime.Data.Ticks);
+            TweenTimer(20000f, appliedSeat.GameData.EndDeclarationLocalTime.Data.Ticks);
             ShowStatusDeclaring();
         }
 
@@ -313,7 +315,7 @@ namespace Rummy.GameTable.Interface.Player
 
             if (OnDeclaredEvent != null)
             {
-                OnDeclaredEvent(SeatData.Data.SeatId);
+                OnDeclaredEvent(appliedSeat.SeatId);
             }
         }
 
