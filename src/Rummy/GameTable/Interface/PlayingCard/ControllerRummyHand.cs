@@ -47,7 +47,7 @@ namespace Rummy.GameTable.Interface.PlayingCard
 				.TweenLocalY (hidePosY);
 
 			if ( null != onCompletedEvent ){
-				tweenActions.AddCompletionHandlerAction(onCompletedEvent).Start ();
+				tweenActions.AddCompletionHandlerAction(onCompletedEvent);
 			}
 
 			tweenActions.Start ();
