@@ -188,7 +188,7 @@ namespace Rummy.GameTable.Interface.PlayingDeck
             {
                 IsCancelDealingCards = true;
 
-                dealCards.ForEach(controller => {
+                dealCards.ToList().ForEach(controller => {
                     controller.Destroy();
                 });
                 dealCards.Clear();
@@ -259,6 +259,7 @@ namespace Rummy.GameTable.Interface.PlayingDeck
         private void DealPlayer(int seatIndex, long currentDelayTimeIncrement, bool isDestroy)
         {
             Action<ControllerRummyPlayingCard> dealCompleteCarController = controller => {
+                dealCards.Remove(controller);
                 if (!isDestroy)
                 {
                     controller.RegisterDestroyedEvent(() => cardsInfrontOfPlayers.Remove(seatIndex), true);
