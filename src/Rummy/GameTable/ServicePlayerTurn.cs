@@ -25,6 +25,7 @@ namespace Rummy.GameTable
         private readonly GlobalEventDispatcher eventDispatcher;
 
         private bool isStillMyPlayersTurn;
+        private int myTurnCounter;
 
         [Inject]
         public ServicePlayerTurn(UnityTaskManager taskManager, GlobalEventDispatcher eventDispatcher,
@@ -43,7 +44,8 @@ namespace Rummy.GameTable
                 //delay until the end of the turn plus a grace period
                 long delay = (long)(evt.ActiveTurnInfo.EndTurnLocalTime - DateTime.Now).TotalMilliseconds + DELAY_BROADCAST;
                 Debug.Log("Scheduling new task for end of player turn");
-                taskManager.AddTask(BroadcastMyPlayerTurnEnd, delay, true);
+                int turn = ++myTurnCounter;
+                taskManager.AddTask(() => { if(turn == myTurnCounter) BroadcastMyPlayerTurnEnd(); }, delay, true);
             }
             // Any later turn event for another player clears this, so the scheduled task then does
             // nothing.
