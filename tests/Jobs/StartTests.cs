@@ -12,6 +12,7 @@ namespace Rummy.Tests.Jobs
                 string lobby = play.LoginAsGuest();
                 Assert.Contains("MappedLabelName: \"" + play.Player("Name").GetString() + "\"", lobby);
                 Assert.Contains("MappedLabelPlayerChip: \"" + play.Player("Chips").GetInt64() + "\"", lobby);
+                Assert.Contains("ElementButtonInviteFriend: button", lobby);
             }
         }
     }

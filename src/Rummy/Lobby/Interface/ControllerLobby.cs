@@ -217,9 +217,8 @@ namespace Rummy.Lobby.Interface
 
             if (InviteFriend.gameObject.activeSelf)
             {
-                // Only turned off, not back on, so this tile is always hidden once the lobby is
-                // enabled.
                 InviteFriend.gameObject.SetActive(false);
+                InviteFriend.gameObject.SetActive(true);
             }
 
             if (PointRummy.gameObject.activeSelf)
