@@ -180,8 +180,9 @@ namespace Rummy.Tests.Jobs
                 play.Server("chips 100");
                 play.WaitFor("MappedLabelPlayerChip: \"100\"");
                 play.Do("click ElementButtonPool101Rummy");
-                screen = play.WaitFor("You do not have enough chips to play this game.");
+                screen = play.WaitFor("You do not have enough chips for this table. Do you want to buy more?");
                 Assert.Contains("ViewCommonLobby", screen);
+                Assert.Equal(1, play.Count("CM_MATCH_INTO_GAME"));
                 play.Do("click ViewCommonPopupConfirmation/ButtonConfirm");
                 play.WaitFor("ViewCommonPopupIAP");
                 Assert.Equal(0, play.Count("sits at seat"));

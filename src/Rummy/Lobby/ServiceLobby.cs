@@ -70,7 +70,7 @@ namespace Rummy.Lobby
         {
             get
             {
-                return myPlayerData.PlayerData.StatsData.GamesPlayed.Data > 5;
+                return myPlayerData.PlayerData.StatsData.GamesPlayed.Data <= 5;
             }
         }
 
@@ -96,7 +96,8 @@ namespace Rummy.Lobby
 
         public void RequestJoinGame(GameType gameType)
         {
-            SendRequestJoinGame(gameType);
+            if (HasEnoughChips(gameType))
+                SendRequestJoinGame(gameType);
         }
 
         /// <summary>
