@@ -87,7 +87,7 @@ namespace Rummy.NewRewards
             {
                 m_BtnOpen.gameObject.SetActive(false);
             }
-            m_RegistrationCanvas.enabled = false;
+            if (m_RegistrationCanvas.enabled) OnClosePanel();
         }
 
         /// <summary>
