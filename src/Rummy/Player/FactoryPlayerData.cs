@@ -104,10 +104,10 @@ namespace Rummy.Player
 
         PlayerStatsData CreatePlayerStatsData(Calleza.Packets.PlayerStatsPacket playerStats)
         {
-			// registrationDate is in milliseconds, and multiplying by 10000 gives ticks. Ticks
-			// count from year 1, so adding 1969 years moves the base to 1970. For example, a value
+			// registrationDate is in milliseconds, and multiplying by 10000 gives ticks. The ticks
+			// are added to 1 January 1970. For example, a value
 			// of 0 gives 1 January 1970.
-			string registrationDate = BranoVex.Util.DateUtil.GetMonthDayYear((new DateTime(playerStats.registrationDate * 10000)).AddYears(1969));
+			string registrationDate = BranoVex.Util.DateUtil.GetMonthDayYear(new DateTime(1970, 1, 1).AddTicks(playerStats.registrationDate * 10000));
             return new PlayerStatsData(registrationDate, new DataContainer<int>(playerStats.gamesPlayed), new DataContainer<int>(playerStats.gamesWon),
                 new DataContainer<long>(playerStats.highestChipsWon), new DataContainer<long>(playerStats.highestChipsLevel), new DataContainer<int>(playerStats.consecutiveLoginDays),
                 new DataContainer<int>(playerStats.countDropped), new DataContainer<long>(playerStats.pointsWon), new DataContainer<long>(playerStats.pointsLost));
