@@ -137,7 +137,7 @@ namespace Rummy.Player.Model
         {
 			// Milliseconds are converted to ticks and the base is moved to 1970, the same
 			// conversion used in FactoryPlayerData.
-			StatsData.RegistrationDate = BranoVex.Util.DateUtil.GetMonthDayYear((new DateTime(playerStats.registrationDate * 10000)).AddYears(1969));
+			StatsData.RegistrationDate = BranoVex.Util.DateUtil.GetMonthDayYear(new DateTime(1970, 1, 1).AddTicks(playerStats.registrationDate * 10000));
 			StatsData.GamesPlayed.Data = playerStats.gamesPlayed;
 			StatsData.GamesWon.Data = playerStats.gamesWon;
 			StatsData.BiggestPotWon.Data = playerStats.highestChipsWon;
