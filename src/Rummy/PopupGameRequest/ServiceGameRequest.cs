@@ -173,15 +173,17 @@ namespace Rummy.PopupGameRequest
                 accepted = accepted
             });
 
-            eventDispatcher.BroadcastEvent(new EventRespondedGameRequest
-            {
-                Request = gameRequests[friendId],
-                Accept = accepted
-            });
+            GameRequest request = gameRequests[friendId];
 
             // Removing can leave loopIndex equal to Count. GetCurrentOrNextRequest wraps it back
             // to 0 in that case, but RespondToCurrentRequest does not.
             gameRequests.Remove(friendId);
+
+            eventDispatcher.BroadcastEvent(new EventRespondedGameRequest
+            {
+                Request = request,
+                Accept = accepted
+            });
 
             if (accepted)
             {
