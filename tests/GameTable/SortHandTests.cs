@@ -44,6 +44,7 @@ namespace Rummy.Tests.GameTable
             List<ICard> cards = Hand("4H 5H 9H *");
 
             Assert.Equal("4H 5H *", Table.Names(SortHand.GetSequence(cards)));
+            Assert.Equal("5H * 7H", Table.Names(SortHand.GetSequence(Hand("5H 7H *"))));
             Assert.Null(SortHand.GetPureSequence(cards));
             Assert.Equal("4H 5H 9H *", Table.Names(cards));
         }

@@ -121,6 +121,7 @@ namespace Rummy.Util
                         partialSequenceSolution.Add(jokers.First());
                         jokers.RemoveAt(0);
                         usedJoker = true;
+                        j--;
                     }
                     else
                     {
