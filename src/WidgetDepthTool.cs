@@ -21,7 +21,7 @@ public class WidgetDepthTool : MonoBehaviour
     {
         if (Application.isPlaying == false)
         {
-            if (autoDepth == false)
+            if (autoDepth == true)
             {
                 // This compares array references, and GetComponentsInChildren returns a new array,
                 // so it is always unequal and Refresh runs on every edit-mode frame.
