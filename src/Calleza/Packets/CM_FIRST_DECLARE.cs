@@ -25,10 +25,16 @@ namespace Calleza.Packets
 
         protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
         {
-            // The zero length slot precedes the card body, in the same layout as the reader.
+            // The length slot precedes the card body, in the same layout as the reader.
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             this.discardedCard.SetPacketId(pf.GetPacketId(this.discardedCard));
             this.discardedCard.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
             protocol.WriteLong(buffer, this.gameId);
         }
     }

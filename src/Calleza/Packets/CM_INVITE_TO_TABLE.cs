@@ -34,9 +34,15 @@ namespace Calleza.Packets
 			for (int i = 0; i < gameRequests.Length; ++i)
 			{
 				// Each entry gets its own length placeholder before its body.
+				int lengthPosition = buffer.Position;
 				protocol.WriteShort(buffer, 0);//to be updated later
+				int bodyStart = buffer.Position;
 				gameRequests[i].SetPacketId(pf.GetPacketId(gameRequests[i]));
 				gameRequests[i].WritePacketBody(protocol, buffer, pf); ;
+				int bodyEnd = buffer.Position;
+				buffer.position(lengthPosition);
+				protocol.WriteShort(buffer, bodyEnd - bodyStart);
+				buffer.position(bodyEnd);
 			}
 		}
 

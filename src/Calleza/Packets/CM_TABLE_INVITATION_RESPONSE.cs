@@ -27,9 +27,15 @@ namespace Calleza.Packets
 
 		protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
 		{
+			int lengthPosition = buffer.Position;
 			protocol.WriteShort(buffer, 0);//to be updated later
+			int bodyStart = buffer.Position;
 			gameRequest.SetPacketId(pf.GetPacketId(gameRequest));
 			gameRequest.WritePacketBody(protocol, buffer, pf);
+			int bodyEnd = buffer.Position;
+			buffer.position(lengthPosition);
+			protocol.WriteShort(buffer, bodyEnd - bodyStart);
+			buffer.position(bodyEnd);
 			// The flag follows the nested request, so it is read only after the position jump.
 			protocol.WriteBool(buffer, accepted);
 		}

@@ -28,10 +28,16 @@ namespace Calleza.Packets
         protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
         {
             protocol.WriteByte(buffer, this.groupId);
-            // The zero short fills the length slot that the reader expects before the card body.
+            // The length slot that the reader expects before the card body is filled in after it.
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             this.card.SetPacketId(pf.GetPacketId(this.card));
             this.card.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
         }
     }
 
@@ -66,9 +72,15 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, this.cardGroups.Length);
             for (int i = 0; i < this.cardGroups.Length; i++)
             {
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 this.cardGroups[i].SetPacketId(pf.GetPacketId(this.cardGroups[i]));
                 this.cardGroups[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
         }
     }

@@ -603,9 +603,15 @@ namespace Calleza.Packets
         {
             // The length slot precedes the inviter body, mirroring the read order. A null
             // inviterData throws on the next line.
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             this.inviterData.SetPacketId(pf.GetPacketId(this.inviterData));
             this.inviterData.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
         }
     }
     public class SM_FRIEND_INVITATION_DENIED
@@ -702,9 +708,15 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, (short) this.pendingRequests.Length);
             for (int i = 0; i < this.pendingRequests.Length; ++i) {
                 // The length slot goes before each friend record, matching ReadPacketData.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 this.pendingRequests[i].SetPacketId(pf.GetPacketId(this.pendingRequests[i]));
                 this.pendingRequests[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
         }
     }
@@ -775,9 +787,15 @@ namespace Calleza.Packets
             protocol.WriteInt(buffer, this.backgroundColor);
             // The link's length slot is written before its body, in the same position the reader
             // expects. A null link throws on the next line.
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             this.link.SetPacketId(pf.GetPacketId(this.link));
             this.link.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
         }
     }
     /// <summary>
@@ -823,9 +841,15 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, (short) this.buttons.Length);
             for (int i = 0; i < this.buttons.Length; ++i) {
                 // The length slot goes before each button body, mirroring ReadPacketData.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 this.buttons[i].SetPacketId(pf.GetPacketId(this.buttons[i]));
                 this.buttons[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
         }
     }
@@ -859,9 +883,15 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, (short) this.popups.Length);
             for (int i = 0; i < this.popups.Length; ++i) {
                 // The length slot goes before each popup body, matching the read order.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 this.popups[i].SetPacketId(pf.GetPacketId(this.popups[i]));
                 this.popups[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
         }
     }

@@ -32,9 +32,15 @@ namespace Calleza.Packets
         {
             // The hand's length slot comes first, then the hand body, then seat, points and
             // winnings.
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             this.playerHand.SetPacketId(pf.GetPacketId(this.playerHand));
             this.playerHand.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
             protocol.WriteByte(buffer, this.seatId);
             protocol.WriteInt(buffer, this.points);
             protocol.WriteLong(buffer, this.winnings);

@@ -33,9 +33,15 @@ namespace Calleza.Packets
 			protocol.WriteShort(buffer, (short)gameRequests.Length);
 			for (int i = 0; i < gameRequests.Length; ++i)
 			{
+				int lengthPosition = buffer.Position;
 				protocol.WriteShort(buffer, 0);//to be updated later
+				int bodyStart = buffer.Position;
 				gameRequests[i].SetPacketId(pf.GetPacketId(gameRequests[i]));
 				gameRequests[i].WritePacketBody(protocol, buffer, pf);
+				int bodyEnd = buffer.Position;
+				buffer.position(lengthPosition);
+				protocol.WriteShort(buffer, bodyEnd - bodyStart);
+				buffer.position(bodyEnd);
 			}
 		}
 

@@ -32,11 +32,17 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, packets.Length);
             for (int i = 0; i < packets.Length; i++)
             {
-                // The length placeholder is left as zero here, and the same placeholder pattern
-                // appears in the other nested lists.
+                // The length placeholder is filled in once the packet is written, as in the other
+                // nested lists.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 packets[i].SetPacketId(pf.GetPacketId(packets[i]));
                 packets[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
         }
     }

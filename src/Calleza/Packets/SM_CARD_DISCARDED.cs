@@ -28,10 +28,16 @@ namespace Calleza.Packets
 
         protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
         {
-            // A zero short fills the length slot, and the card body follows.
+            // The length slot comes first, filled in after the card body that follows.
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             this.discardedCard.SetPacketId(pf.GetPacketId(this.discardedCard));
             this.discardedCard.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
             protocol.WriteByte(buffer, this.seatId);
             protocol.WriteBool(buffer, this.finishDeck);
         }

@@ -59,13 +59,19 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, this.friendsList.Length);
             for (int i = 0; i < this.friendsList.Length; i++)
             {
-                // Writes a zero short in the length slot that the reader uses to find the end of
-                // each entry.
+                // Writes the length slot that the reader uses to find the end of each entry; it
+                // is filled in once the entry is written.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 // The id is set from the factory before the body is written, so the nested packet
                 // carries the id the reader's CreatePacket will expect.
                 this.friendsList[i].SetPacketId(pf.GetPacketId(this.friendsList[i]));
                 this.friendsList[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
             protocol.WriteBool(buffer, this.firstPacket);
         }
@@ -92,9 +98,15 @@ namespace Calleza.Packets
 
         protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
         {
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             this.friendData.SetPacketId(pf.GetPacketId(this.friendData));
             this.friendData.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
             protocol.WriteBool(buffer, this.supressNotification);
         }
     }

@@ -125,24 +125,42 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, activeGamerStates.Length);
             for (int i = 0;i < activeGamerStates.Length;i++)
             {
-                // A zero is written in the length slot. A reader that skips by length, as
-                // ReadPacketData does, would jump back onto the body's own start.
+                // The length slot is filled in after the body, since ReadPacketData skips by that
+                // length.
+                int activeGamerStatesLengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int activeGamerStatesStart = buffer.Position;
                 activeGamerStates[i].SetPacketId(pf.GetPacketId(activeGamerStates[i]));
                 activeGamerStates[i].WritePacketBody(protocol, buffer, pf);
+                int activeGamerStatesEnd = buffer.Position;
+                buffer.position(activeGamerStatesLengthPosition);
+                protocol.WriteShort(buffer, activeGamerStatesEnd - activeGamerStatesStart);
+                buffer.position(activeGamerStatesEnd);
             }
             protocol.WriteByte(buffer, currentGamerSeat);
             protocol.WriteLong(buffer, waitTime);
             protocol.WriteByte(buffer, numberOfDecks);
+            int jokerCardLengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int jokerCardStart = buffer.Position;
             jokerCard.SetPacketId(pf.GetPacketId(jokerCard));
             jokerCard.WritePacketBody(protocol, buffer, pf);
+            int jokerCardEnd = buffer.Position;
+            buffer.position(jokerCardLengthPosition);
+            protocol.WriteShort(buffer, jokerCardEnd - jokerCardStart);
+            buffer.position(jokerCardEnd);
             protocol.WriteShort(buffer, discardedCards.Length);
             for (int i2 = 0;i2 < discardedCards.Length;i2++)
             {
+                int discardedCardsLengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int discardedCardsStart = buffer.Position;
                 discardedCards[i2].SetPacketId(pf.GetPacketId(discardedCards[i2]));
                 discardedCards[i2].WritePacketBody(protocol, buffer, pf);
+                int discardedCardsEnd = buffer.Position;
+                buffer.position(discardedCardsLengthPosition);
+                protocol.WriteShort(buffer, discardedCardsEnd - discardedCardsStart);
+                buffer.position(discardedCardsEnd);
             }
             protocol.WriteBool(buffer, declarationPhaseInProgress);
             protocol.WriteLong(buffer, poolValue);

@@ -25,9 +25,15 @@ namespace Calleza.Packets
         protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
         {
             // The length slot goes before the hand body so the reader can find the seat byte.
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             this.hand.SetPacketId(pf.GetPacketId(this.hand));
             this.hand.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
             protocol.WriteByte(buffer, this.seatId);
         }
     }

@@ -90,13 +90,25 @@ namespace Calleza.Packets
             {
                 protocol.WriteByte(buffer, gamersSeat[i]);
             }
-            // A zero is written in the length prefix, although the reader skips by that length.
+            // The length prefix is filled in after the body, since the reader skips by it.
+            int openCardLengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int openCardStart = buffer.Position;
             openCard.SetPacketId(pf.GetPacketId(openCard));
             openCard.WritePacketBody(protocol, buffer, pf);
+            int openCardEnd = buffer.Position;
+            buffer.position(openCardLengthPosition);
+            protocol.WriteShort(buffer, openCardEnd - openCardStart);
+            buffer.position(openCardEnd);
+            int jokerCardLengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int jokerCardStart = buffer.Position;
             jokerCard.SetPacketId(pf.GetPacketId(jokerCard));
             jokerCard.WritePacketBody(protocol, buffer, pf);
+            int jokerCardEnd = buffer.Position;
+            buffer.position(jokerCardLengthPosition);
+            protocol.WriteShort(buffer, jokerCardEnd - jokerCardStart);
+            buffer.position(jokerCardEnd);
             protocol.WriteByte(buffer, numberOfDecks);
             protocol.WriteLong(buffer, poolValue);
         }

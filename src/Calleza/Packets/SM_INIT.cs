@@ -44,9 +44,15 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, versions.Length);
             for (int i = 0; i < versions.Length; i++)
             {
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 versions[i].SetPacketId(pf.GetPacketId(versions[i]));
                 versions[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
         }
     }

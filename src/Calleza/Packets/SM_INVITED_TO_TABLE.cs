@@ -25,10 +25,16 @@ namespace Calleza.Packets
 
     protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
     {
-			// Zero length placeholder written ahead of the request body.
+			// Length placeholder written ahead of the request body, filled in after it.
+			int lengthPosition = buffer.Position;
 			protocol.WriteShort(buffer, 0);//to be updated later
+			int bodyStart = buffer.Position;
 			this.gameRequest.SetPacketId(pf.GetPacketId(gameRequest));
 			this.gameRequest.WritePacketBody(protocol, buffer, pf);
+			int bodyEnd = buffer.Position;
+			buffer.position(lengthPosition);
+			protocol.WriteShort(buffer, bodyEnd - bodyStart);
+			buffer.position(bodyEnd);
     }
   }
 }

@@ -54,12 +54,17 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, topPlayers.Length);
             for (int i = 0; i < topPlayers.Length; i++)
             {
-                // A zero length placeholder is written before each entry, and nothing here goes
-                // back to fill it, so the reader's jump works only if something else patches these
-                // prefixes.
+                // A length placeholder is written before each entry and filled in once the entry
+                // is written, so the reader's jump lands on the next entry.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 topPlayers[i].SetPacketId(pf.GetPacketId(topPlayers[i]));
                 topPlayers[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
 
             protocol.WriteInt(buffer, currentPlayerPosition);

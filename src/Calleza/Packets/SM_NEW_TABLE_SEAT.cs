@@ -25,10 +25,16 @@ namespace Calleza.Packets
 
     protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
     {
-      // Zero length placeholder ahead of the seat body.
+      // Length placeholder ahead of the seat body, filled in after it.
+      int lengthPosition = buffer.Position;
       protocol.WriteShort(buffer, 0);
+      int bodyStart = buffer.Position;
       this.tableSeat.SetPacketId(pf.GetPacketId(this.tableSeat));
       this.tableSeat.WritePacketBody(protocol, buffer, pf);
+      int bodyEnd = buffer.Position;
+      buffer.position(lengthPosition);
+      protocol.WriteShort(buffer, bodyEnd - bodyStart);
+      buffer.position(bodyEnd);
     }
   }
 }

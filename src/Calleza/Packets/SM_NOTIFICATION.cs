@@ -35,9 +35,15 @@ namespace Calleza.Packets
         {
             protocol.WriteString(buffer, message);
             protocol.WriteByte(buffer, (byte)style);
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             link.SetPacketId(pf.GetPacketId(link));
             link.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
             protocol.WriteString(buffer, title);
         }
     }

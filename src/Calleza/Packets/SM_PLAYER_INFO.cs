@@ -39,15 +39,27 @@ namespace Calleza.Packets
 		protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
 		{
 			
-			// Zero placeholder for the length of the nested part; it must be replaced with the
-			// real size before sending.
+			// Placeholder for the length of the nested part, replaced with the real size once
+			// the part is written.
+			int playerInfoLengthPosition = buffer.Position;
 			protocol.WriteShort(buffer, 0);// to be updated later
+			int playerInfoStart = buffer.Position;
 			this.playerInfo.SetPacketId(pf.GetPacketId(playerInfo));
 			this.playerInfo.WritePacketBody(protocol, buffer, pf);
+			int playerInfoEnd = buffer.Position;
+			buffer.position(playerInfoLengthPosition);
+			protocol.WriteShort(buffer, playerInfoEnd - playerInfoStart);
+			buffer.position(playerInfoEnd);
 
+			int playerStatsLengthPosition = buffer.Position;
 			protocol.WriteShort(buffer, 0);// to be updated later
+			int playerStatsStart = buffer.Position;
 			this.playerStats.SetPacketId(pf.GetPacketId(this.playerStats));
 			this.playerStats.WritePacketBody(protocol, buffer, pf);
+			int playerStatsEnd = buffer.Position;
+			buffer.position(playerStatsLengthPosition);
+			protocol.WriteShort(buffer, playerStatsEnd - playerStatsStart);
+			buffer.position(playerStatsEnd);
 			
 		    protocol.WriteInt(buffer, this.premiumCurrency);
 	    }

@@ -41,14 +41,26 @@ namespace Calleza.Packets
 		protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
 		{
 			
-			// Length placeholder; it stays zero unless filled in after the body is written.
+			// Length placeholder, filled in after the body is written.
+			int playerInfoLengthPosition = buffer.Position;
 			protocol.WriteShort(buffer, 0);// to be updated later
+			int playerInfoStart = buffer.Position;
 			this.playerInfo.SetPacketId(pf.GetPacketId(playerInfo));
 			this.playerInfo.WritePacketBody(protocol, buffer, pf);
+			int playerInfoEnd = buffer.Position;
+			buffer.position(playerInfoLengthPosition);
+			protocol.WriteShort(buffer, playerInfoEnd - playerInfoStart);
+			buffer.position(playerInfoEnd);
 
+			int statsLengthPosition = buffer.Position;
 			protocol.WriteShort(buffer, 0);// to be updated later
+			int statsStart = buffer.Position;
 			this.stats.SetPacketId(pf.GetPacketId(this.stats));
 			this.stats.WritePacketBody(protocol, buffer, pf);
+			int statsEnd = buffer.Position;
+			buffer.position(statsLengthPosition);
+			protocol.WriteShort(buffer, statsEnd - statsStart);
+			buffer.position(statsEnd);
 			
 		    protocol.WriteBool(buffer, this.online);
 	    }

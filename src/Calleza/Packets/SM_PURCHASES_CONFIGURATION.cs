@@ -31,11 +31,17 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, purchaseConfiguration.Length);
             for (int i = 0; i < purchaseConfiguration.Length; i++)
             {
-                // Each offer gets a placeholder zero length and then its own packet id before its
-                // body is written.
+                // Each offer gets a placeholder length, filled in after its body, and its own
+                // packet id before the body is written.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 purchaseConfiguration[i].SetPacketId(pf.GetPacketId(purchaseConfiguration[i]));
                 purchaseConfiguration[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
         }
     }

@@ -35,9 +35,15 @@ namespace Calleza.Packets
             {
                 // A length slot for each gamer hand, then the id-stamped body, matching the
                 // reader's loop.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 this.gamersHand[i].SetPacketId(pf.GetPacketId(this.gamersHand[i]));
                 this.gamersHand[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
         }
     }

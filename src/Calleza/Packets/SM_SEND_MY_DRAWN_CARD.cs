@@ -28,9 +28,15 @@ namespace Calleza.Packets
             // The game id must be written before the length slot, or the reader misplaces the
             // card.
             protocol.WriteLong(buffer, this.gameId);
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             this.card.SetPacketId(pf.GetPacketId(this.card));
             this.card.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
         }
     }
 }

@@ -35,10 +35,16 @@ namespace Calleza.Packets
             protocol.WriteShort(buffer, this.declaration.Length);
             for (int i = 0; i < this.declaration.Length; i++)
             {
-                // Zero length slot before each result body, in the reader's order.
+                // Length slot before each result body, in the reader's order.
+                int lengthPosition = buffer.Position;
                 protocol.WriteShort(buffer, 0);
+                int bodyStart = buffer.Position;
                 this.declaration[i].SetPacketId(pf.GetPacketId(this.declaration[i]));
                 this.declaration[i].WritePacketBody(protocol, buffer, pf);
+                int bodyEnd = buffer.Position;
+                buffer.position(lengthPosition);
+                protocol.WriteShort(buffer, bodyEnd - bodyStart);
+                buffer.position(bodyEnd);
             }
             protocol.WriteLong(buffer, this.gameResultDisplayTime);
         }

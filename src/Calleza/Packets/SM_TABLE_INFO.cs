@@ -58,20 +58,32 @@ namespace Calleza.Packets
       protocol.WriteLong(buffer, this.id);
       protocol.WriteString(buffer, this.name);
       
-      // Seat count first, then one zero length placeholder per seat ahead of its body.
+      // Seat count first, then one length placeholder per seat ahead of its body.
       protocol.WriteShort(buffer, this.seats.Length);
       for (int i = 0; i < this.seats.Length; i++)
       {
+        int seatsLengthPosition = buffer.Position;
         protocol.WriteShort(buffer, 0);
+        int seatsStart = buffer.Position;
         this.seats[i].SetPacketId(pf.GetPacketId(this.seats[i]));
         this.seats[i].WritePacketBody(protocol, buffer, pf);
+        int seatsEnd = buffer.Position;
+        buffer.position(seatsLengthPosition);
+        protocol.WriteShort(buffer, seatsEnd - seatsStart);
+        buffer.position(seatsEnd);
       }
       // Enums are written as single bytes to match ReadEnum on the reading side.
       protocol.WriteByte(buffer, (byte)this.tableState);
       protocol.WriteLong(buffer, this.gameStartTimeMs);
+      int configLengthPosition = buffer.Position;
       protocol.WriteShort(buffer, 0);
+      int configStart = buffer.Position;
       this.config.SetPacketId(pf.GetPacketId(this.config));
       this.config.WritePacketBody(protocol, buffer, pf);
+      int configEnd = buffer.Position;
+      buffer.position(configLengthPosition);
+      protocol.WriteShort(buffer, configEnd - configStart);
+      buffer.position(configEnd);
       protocol.WriteByte(buffer, this.jokersPerDeck);
 			protocol.WriteByte(buffer, (byte)this.currencyType);
     }

@@ -30,11 +30,16 @@ namespace Calleza.Packets
     protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
     {
 			protocol.WriteByte(buffer, this.seatId);
-			// Placeholder length; the written value is zero here, so the reader relies on the slot
-			// being filled in before sending.
+			// Placeholder length, filled in once the card is written.
+			int lengthPosition = buffer.Position;
 			protocol.WriteShort(buffer, 0); // to be updated later
+			int bodyStart = buffer.Position;
 			this.tossedCard.SetPacketId(pf.GetPacketId(tossedCard));
 			this.tossedCard.WritePacketBody(protocol, buffer, pf);
+			int bodyEnd = buffer.Position;
+			buffer.position(lengthPosition);
+			protocol.WriteShort(buffer, bodyEnd - bodyStart);
+			buffer.position(bodyEnd);
     }
   }
 }

@@ -21,10 +21,17 @@ namespace Calleza.Packets
 
         protected override void WritePacketData(IProtocol protocol, ByteBuffer buffer, IPacketFactory pf)
         {
-            // A zero placeholder is written in front of the nested sale, as in the list packets.
+            // A length placeholder is written in front of the nested sale and filled in after it,
+            // as in the list packets.
+            int lengthPosition = buffer.Position;
             protocol.WriteShort(buffer, 0);
+            int bodyStart = buffer.Position;
             sale.SetPacketId(pf.GetPacketId(sale));
             sale.WritePacketBody(protocol, buffer, pf);
+            int bodyEnd = buffer.Position;
+            buffer.position(lengthPosition);
+            protocol.WriteShort(buffer, bodyEnd - bodyStart);
+            buffer.position(bodyEnd);
         }
     }
 }

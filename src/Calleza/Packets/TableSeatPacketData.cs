@@ -49,14 +49,26 @@ namespace Calleza.Packets
 			protocol.WriteByte(buffer, this.seatIndex);
 			protocol.WriteString(buffer, this.displayName);
 			
-			// Length placeholder; it is left at zero unless filled in later.
+			// Length placeholder, filled in after the body is written.
+			int playerInfoLengthPosition = buffer.Position;
 			protocol.WriteShort(buffer, 0);// to be updated later
+			int playerInfoStart = buffer.Position;
 			this.playerInfo.SetPacketId(pf.GetPacketId(playerInfo));
 			this.playerInfo.WritePacketBody(protocol, buffer, pf);
+			int playerInfoEnd = buffer.Position;
+			buffer.position(playerInfoLengthPosition);
+			protocol.WriteShort(buffer, playerInfoEnd - playerInfoStart);
+			buffer.position(playerInfoEnd);
 
+			int playerStatsLengthPosition = buffer.Position;
 			protocol.WriteShort(buffer, 0);// to be updated later
+			int playerStatsStart = buffer.Position;
 			this.playerStats.SetPacketId(pf.GetPacketId(playerStats));
 			this.playerStats.WritePacketBody(protocol, buffer, pf);
+			int playerStatsEnd = buffer.Position;
+			buffer.position(playerStatsLengthPosition);
+			protocol.WriteShort(buffer, playerStatsEnd - playerStatsStart);
+			buffer.position(playerStatsEnd);
 			
 			protocol.WriteLong(buffer, this.facebookUserId);
 		}

@@ -50,7 +50,7 @@ namespace BranoVex.Network.Packets
             return packet;
         }
 
-        public virtual PacketId GetPacketId(Packet packet)
+        public PacketId GetPacketId(Packet packet)
         {
             return packetIdsMap[packet.GetType()];
         }
