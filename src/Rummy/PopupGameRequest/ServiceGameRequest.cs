@@ -31,6 +31,12 @@ namespace Rummy.PopupGameRequest
         private readonly Dictionary<long, GameRequest> gameRequests = new Dictionary<long, GameRequest>();
         private int loopIndex;
 
+        /// <summary>
+        /// Friend id of the request last returned by a getter, so a response reaches that request
+        /// even when the enumeration order has changed since.
+        /// </summary>
+        private long? currentRequestId;
+
         [Inject]
         public ServiceGameRequest(IGuiService guiService, Connection connection, AnalyticsManager analyticsManager, GlobalEventDispatcher eventDispatcher)
         {
@@ -192,12 +198,15 @@ namespace Rummy.PopupGameRequest
         }
 
         /// <summary>
-        /// Responds to whichever request the cursor last pointed at. It relies on one of the Get*
-        /// methods having positioned loopIndex within range.
+        /// Responds to the request last returned by a getter while it is still pending. Otherwise
+        /// it relies on one of the Get* methods having positioned loopIndex within range.
         /// </summary>
         public void RespondToCurrentRequest(bool accept)
         {
-            SendGameInvitationResponse(GetRequestByIndex(loopIndex).friendId, accept);
+            long friendId = currentRequestId.HasValue && gameRequests.ContainsKey(currentRequestId.Value)
+                ? currentRequestId.Value
+                : GetRequestByIndex(loopIndex).friendId;
+            SendGameInvitationResponse(friendId, accept);
         }
 
         public GameRequest GetFirstRequest()
@@ -256,7 +265,9 @@ namespace Rummy.PopupGameRequest
         {
             Preconditions.CheckArgument(!HasNoRequests(), "No game request");
             indexManipulation();
-            return GetRequestByIndex(loopIndex);
+            GameRequest request = GetRequestByIndex(loopIndex);
+            currentRequestId = request.friendId;
+            return request;
         }
 
         /// <summary>
