@@ -132,7 +132,10 @@ namespace Rummy.NewRewards
         {
             if (m_BtnOpen) m_BtnOpen.onClick.RemoveListener(OnOpenPanel);
             m_BtnRegister.onClick.RemoveListener(OnClickRegister);
-            Instance = null;
+            if (Instance == this)
+            {
+                Instance = null;
+            }
         }
     }
 }
