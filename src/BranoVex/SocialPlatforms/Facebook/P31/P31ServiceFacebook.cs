@@ -347,6 +347,7 @@ namespace BranoVex.SocialPlatforms.Facebook.P31
 			if(IsLoggedIn) {
 		       var screenshot = UnityHelper.TakeScreenshot();
 		       var data = screenshot.EncodeToPNG();
+		       UnityEngine.Object.Destroy(screenshot);
 		        
 		       var uploadForm = new WWWForm();
 		       uploadForm.AddBinaryData("image", data, "TempScreenshotForFacebook.png");
