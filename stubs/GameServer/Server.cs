@@ -184,7 +184,7 @@ namespace GameServer
                 var session = Sessions.FirstOrDefault(s => s.Player != null && s.Player.Id == friendId && !s.Closed);
                 if (session != null)
                 {
-                    session.Send(player.Online ? (BranoVex.Network.Packets.Packet)new SM_FRIEND_LOGGED_IN { friendId = player.Id } : new SM_FRIEND_LOGGED_OUT { friendId = player.Id });
+                    session.Send(player.Online ? new SM_FRIEND_LOGGED_IN { friendId = player.Id } : new SM_FRIEND_LOGGED_OUT { friendId = player.Id });
                 }
             }
         }

@@ -622,7 +622,7 @@ namespace GameServer
             seat.State = RummyGamerState.DROPPED;
             seat.TimedOut = timedOut;
             Server.Log("table " + Id + ": " + seat.Player.Name + (timedOut ? " timed out" : " drops"));
-            Broadcast(timedOut ? (Packet)new SM_TIMED_OUT { gameId = gameId, seatId = seat.Index } : new SM_PLAYER_DROPPED { seatId = seat.Index, gameId = gameId });
+            Broadcast(timedOut ? new SM_TIMED_OUT { gameId = gameId, seatId = seat.Index } : new SM_PLAYER_DROPPED { seatId = seat.Index, gameId = gameId });
             if (seat == current)
             {
                 NextTurn();

@@ -45,7 +45,7 @@ namespace UnityEngine
                 if ((object)behaviour != null) Engine.RegisterBehaviour(behaviour);
             }
             Engine.RefreshTree(rootCopy);
-            return (object)go != null ? (Object)rootCopy : map[component];
+            return (object)go != null ? rootCopy : map[component];
         }
 
         private static GameObject CopyTree(GameObject source, Transform parentCopy, Dictionary<Object, Object> map)
