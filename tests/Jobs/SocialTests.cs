@@ -84,6 +84,24 @@ namespace Rummy.Tests.Jobs
         }
 
         [Fact]
+        public void AcceptingTheShownFriendRequestAfterAnotherArrivedBefriendsTheOneShown()
+        {
+            using (var social = new SocialPlay())
+            {
+                // A new player has two friend requests: answering the first shows the second.
+                social.Play.Do("click ElementButtonRequestAccept");
+                string shown = System.Text.RegularExpressions.Regex.Match(social.Play.Do("show"), "ElementLabelRequestName: \"([^\"]+)\"").Groups[1].Value;
+                social.Play.Server("friendrequest");
+                social.Play.WaitForServer("SM_FRIEND_INVITATION");
+                social.Play.Game.Wait(0.5f);
+                Assert.Contains("ElementLabelRequestName: \"" + shown + "\"", social.Play.Do("show"));
+                social.Play.Do("click ElementButtonRequestAccept");
+                social.Play.Game.Wait(1);
+                Assert.Contains(social.Record(shown).GetProperty("Id").GetInt64(), social.MyFriends());
+            }
+        }
+
+        [Fact]
         public void CallingFriendsToMyTableSendsTheInvitationAndTheFriendComes()
         {
             using (var social = new SocialPlay())
