@@ -183,7 +183,7 @@ namespace Rummy.GameTable.Interface.PlayingDeck
         public void CancelDealingCards()
         {
             // Does nothing after the deal has finished or once it has already been cancelled,
-            // since dealCards is emptied here.
+            // since dealCards is emptied as the cards land and here.
             if (dealCards.Count > 0)
             {
                 IsCancelDealingCards = true;
