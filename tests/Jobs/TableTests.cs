@@ -322,6 +322,25 @@ namespace Rummy.Tests.Jobs
             }
         }
 
+        [Fact]
+        public void APoolHandThatDoesNotEndThePoolShowsTheResultWithoutWinnings()
+        {
+            using (var play = InLobby())
+            {
+                play.Do("click ElementButtonPool101Rummy");
+                play.WaitFor("ElementLabelTableName: \"Pool 101 #");
+                play.Do("click ViewPopupGameInfo/ElementButtonCancel");
+                play.Server("finish");
+                play.WaitFor("ButtonGameDone: button", 25);
+                play.Do("click ButtonGameDone");
+                string screen = play.WaitFor("ViewCommonPopupGameResult");
+                Assert.DoesNotContain("wins the pool", play.ServerLog);
+                Assert.Contains("ElementLabelPoint: ", Block(screen, "  DynamicViewGameResultWinner:"));
+                Assert.DoesNotContain("ElementLabelTotalPoints", Block(screen, "  DynamicViewGameResultWinner:"));
+                Assert.DoesNotContain("ElementLabelTotalPoints", Block(screen, "  DynamicViewGameResultPlayer0:"));
+            }
+        }
+
         // ---- dropping
 
         [Fact]

@@ -39,18 +39,17 @@ namespace Rummy.PopupGameResult.Interface.Player
         protected abstract void OnPopulateData(GamerEndGameResult result, bool isGameEnded);
 
         /// <summary>
-        /// Winnings is first activated per isGameEnded, but SetResultsActive(true) at the end
-        /// re-enables it. The last call wins.
+        /// SetResultsActive(true) runs first, so that Winnings then stays shown only per isGameEnded.
         /// </summary>
         public void PopulateData(GamerEndGameResult result, bool isGameEnded)
         {
+            SetResultsActive(true);
             DisplayName.SetText(result.TableSeatData.GameData.PlayerData.PlayerInfoData.DisplayName.Data);
             Points.SetText(result.Points);
             Winnings.SetActive(isGameEnded);
             Winnings.SetText(result.Winnings);
             ShowHand(result.TableSeatData.GameData.HandData.Data);
             OnPopulateData(result, isGameEnded);
-            SetResultsActive(true);
         }
 
         public void ClearResult()
