@@ -54,10 +54,11 @@ namespace BranoVex.Interface.NGUI
         {
             base.Awake();
             // Sets up tab buttons here so they have click lists even when their own Awake has not
-            // run yet.
+            // run yet; each tab set up counts as woken.
             for (int i = 0; i < Tabs.Length; i++)
             {
                 Tabs[i].Button.SetupButton();
+                HandleOnAwakeCallback(Tabs[i].Button);
             }
         }
     }
