@@ -41,6 +41,7 @@ namespace Rummy.GameTable.Model
             TableStateData = new DataContainer<TableState>(tableInfo.tableState);
             GameStartTimeMsData = new DataContainer<long>(tableInfo.gameStartTimeMs);
             Config = tableInfo.config;
+            Id = tableInfo.id;
             Name = tableInfo.name;
         }
 
