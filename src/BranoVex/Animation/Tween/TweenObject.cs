@@ -149,6 +149,14 @@ namespace BranoVex.Animation.Tween
 		}
 
 		public abstract bool IsPaused { get; }
+
+		/// <summary>
+		/// True when every child tween is paused, and when there are no children.
+		/// </summary>
+		protected bool AreChildrenPaused
+		{
+			get { return childrenTweens.TrueForAll(child => child.IsPaused); }
+		}
 		
 		public abstract bool IsFinished { get; }
 		

@@ -29,8 +29,8 @@ namespace BranoVex.Animation.Tween.LeanTween
         public override bool IsPaused
         {
             // Only the first descriptor's direction is checked; with no descriptors the tween
-            // counts as paused.
-            get { return ltDescrs.Count == 0 || ltDescrs[0].direction == 0.0f; }
+            // counts as paused when all its children are.
+            get { return ltDescrs.Count == 0 ? AreChildrenPaused : ltDescrs[0].direction == 0.0f; }
         }
 
         public override bool IsFinished
