@@ -16,10 +16,10 @@ namespace Rummy.Tests.Shop
     /// </summary>
     public class NotificationQueueTests
     {
-        static TaskNotification Banner(string text, EnumNotificationPriority priority)
+        static TaskNotification Banner(string text, EnumNotificationPriority priority, long durationMs = 1000L)
         {
             return new TaskNotification(new DataContainer<LocalizationText>(GameDataKeyHelper.ToLocalizationText(GameDataKey.Notification_Server_Message, text)),
-                EnumGameState.LOBBY, priority, 1000L);
+                EnumGameState.LOBBY, priority, durationMs);
         }
 
         /// <summary>The banner texts in the order they showed, over the given seconds.</summary>
@@ -51,6 +51,22 @@ namespace Rummy.Tests.Shop
                 notification.AddNotification(Banner("optional", EnumNotificationPriority.OPTIONAL));
                 notification.AddNotification(Banner("urgent", EnumNotificationPriority.URGENT));
                 Assert.Equal(new[] { "urgent" }, Shown(play, 0.5f));
+            }
+        }
+
+        [Fact]
+        public void TheReplacedBannersTimeDoesNotHideTheBarOfTheOneOnScreen()
+        {
+            using (var play = new Play())
+            {
+                play.Lobby();
+                var notification = Play.Get<ControllerNotification>();
+                notification.AddNotification(Banner("optional", EnumNotificationPriority.OPTIONAL));
+                play.Game.Wait(0.5f);
+                notification.AddNotification(Banner("urgent", EnumNotificationPriority.URGENT, 3000L));
+                play.Game.Wait(1.7f);
+                Assert.Contains("ElementLabelMessage: \"urgent\"", play.Do("show"));
+                Assert.Equal(503f, UnityEngine.GameObject.Find("ElementButtonNotification").transform.localPosition.y);
             }
         }
 

@@ -138,6 +138,11 @@ namespace BranoVex.Interface.Common.Notification {
       }
 
       TaskManager.AddTask(() => {
+        // A banner that was replaced, or cleared on return to the lobby, leaves the bar to the one
+        // now current.
+        if (currentNotification != newNotification) {
+          return;
+        }
         HideWithAnim(() => {
           // A replaced banner also has its timer running. Both checks make it act only if the
           // current banner has used up its full time.
